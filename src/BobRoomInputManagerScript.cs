@@ -96,7 +96,7 @@ public class BobRoomInputManagerScript : MonoBehaviour {
     public LayerMask mask = -1;
     
     WWW www;
-    string url = "http://timestamp-service.example/utility/timestamp.php"; 
+    public string url = "http://timestamp-service.example/utility/timestamp.php"; 
 
     // Use this for initialization
     void Start () {

@@ -310,7 +310,7 @@ public class BobScript : MonoBehaviour {
 			if(idleTimer <= 0.0f){
 				//auto idle
 				idleTimer = idleStopTime;
-				if(Random.Range(0f,1f)<0.5f){
+				if(UnityEngine.Random.Range(0f,1f)<0.5f){
 					currentAction = "bobIdle";
 					animationTimer = 2.6f;
 					isAnimation = true;

@@ -27,7 +27,7 @@ public class MainMenuInputManager : MonoBehaviour
     private float colorSpeed = 0.01f;
     private Text LoadingText;
     private Transform menuPlayButton;
-    private string url = "http://timeservice.example/utility/timestamp.php";
+    public string url = "http://timeservice.example/utility/timestamp.php";
     private WWW www;
 
     // Use this for initialization
@@ -408,6 +408,7 @@ public class MainMenuInputManager : MonoBehaviour
         if (www.error == null)
         {
             GlobalGameSettings.SharedInstance.currentTime = www.data;
+            GlobalGameSettings.SharedInstance.checkDailyMoneyBonus();
             Debug.Log("currentTime " + GlobalGameSettings.SharedInstance.currentTime);
             Debug.Log("timestamp " + GlobalGameSettings.SharedInstance.timestamp);
 
