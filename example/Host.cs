@@ -54,7 +54,7 @@ namespace Example
 		static Camera MainCamera { get { GameObject o = GameObject.Find("MainCamera"); return o == null ? null : o.GetComponent<Camera>(); } }
 
 		/// <summary>A tap on the centre of the named object's collider (or on the object where it has
-		/// none): mouse down one frame, up the next.</summary>
+		/// none), if that is on the screen: mouse down one frame, up the next.</summary>
 		static void Click(string name)
 		{
 			GameObject target = GameObject.Find(name);
@@ -62,7 +62,13 @@ namespace Example
 			BoxCollider2D box = target.GetComponent<BoxCollider2D>();
 			Vector3 p = target.transform.position, s = target.transform.lossyScale;
 			if (box != null) p = new Vector3(p.x + box.offset.x * s.x, p.y + box.offset.y * s.y, 0f);
-			Engine.SetMousePosition(MainCamera.WorldToScreenPoint(p));
+			Vector3 screen = MainCamera.WorldToScreenPoint(p);
+			if (screen.x < 0 || screen.y < 0 || screen.x > UnityEngine.Screen.width || screen.y > UnityEngine.Screen.height)
+			{
+				Engine.Print("not on screen: " + name);
+				return;
+			}
+			Engine.SetMousePosition(screen);
 			Engine.PressKey(KeyCode.Mouse0);
 			Engine.Step();
 			Engine.ReleaseKey(KeyCode.Mouse0);

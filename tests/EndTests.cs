@@ -8,11 +8,10 @@ namespace Tests
 	public class EndTests
 	{
 		/// <summary>The state BobScript leaves at the exit door of a level (stars and time by setScore),
-		/// then LevelComplete; the room and the season end are empty placeholders here.</summary>
+		/// then LevelComplete.</summary>
 		static Play Complete(int level, int money, int seconds, int stash, int found)
 		{
 			Play p = new Play();
-			Engine.RegisterScene("BobsRoom", () => { });
 			Play.Settings.currentLevelNumber = level;
 			Play.Settings.levelMoney = money;
 			Play.Settings.hidden_stash = stash;
@@ -117,7 +116,6 @@ namespace Tests
 		{
 			using (Play p = Fail(5, 0, 0))
 			{
-				Engine.RegisterScene("France5", () => { });
 				Assert.True(p.Saw("progress=NaN"));
 				Assert.False(p.Saw("[exception]"));
 				p.Do("click restartButton", "wait 0.1");

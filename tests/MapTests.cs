@@ -79,9 +79,8 @@ namespace Tests
 				for (int i = 0; i < choices.GetLength(0); i++)
 				{
 					OpenMap(p, 0, 2, 1);
-					foreach (string scene in new[] { "France2", "Level0", "Russia1", "BobsRoom" }) Engine.RegisterScene(scene, () => { });
 					S.currentLevelNumber = 7;
-					p.Do("click " + choices[i, 0]);
+					p.Do("wait 2", "click " + choices[i, 0]);
 					Assert.Equal(choices[i, 1], p.Scene);
 					Assert.Equal(i == 0 ? 2 : i == 1 ? 0 : 7, S.currentLevelNumber);
 					Assert.Equal(i < 4, p.Saw("[sound] MapBuilds: button_click"));
