@@ -24,8 +24,8 @@ public class LevelFailInputScript : MonoBehaviour {
 		guiCamera = GameObject.Find("MainCamera").GetComponent<Camera>();
 		LoadingText = GameObject.Find("LoadingText").GetComponent<Text>();
 
-		// If both stash values are integers this divides as integers, so progress is 0 until the
-		// whole stash is found; if hidden_stash is 0 an integer division throws.
+		// Both stash values are floats, so this neither truncates nor throws; a level with no
+		// stash (0 of 0) gives NaN.
 		float progress = GlobalGameSettings.SharedInstance.current_hidden_stash / GlobalGameSettings.SharedInstance.hidden_stash * 0.5f;
 
         // The same level_end event goes to Unity Analytics and Firebase; Firebase gets won as the
