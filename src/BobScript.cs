@@ -54,6 +54,7 @@ public class BobScript : MonoBehaviour {
 	private bool isElevated;
 	private Transform bobInElev;
 	private Transform bobShadow;
+	private BlinkScript bobEyes;
 
 	private float timerWaitForLiftDoors;
 	public bool isBusy;
@@ -168,6 +169,7 @@ public class BobScript : MonoBehaviour {
 		body = GameObject.Find ("BobHero").GetComponent<Rigidbody2D> ();
 		bobInElev = GameObject.Find ("bobInLift").transform;
 		bobShadow = GameObject.Find ("bobShadow").transform;
+		bobEyes = GameObject.Find ("bobEyes").GetComponent <BlinkScript> ();
 		
 		bobIcons = GameObject.Find ("BobIcons").GetComponent <BobIconsScript> ();
 		levelTarget = GameObject.Find ("levelTarget").GetComponent <LevelTargetScript> ();
@@ -253,6 +255,8 @@ public class BobScript : MonoBehaviour {
 	//UPDATE
 
 	void Update () {
+		// Bob's eyes blink in the dark only while he hides in a shadow.
+		bobEyes.setAnim(currentAction == "bobInShadow");
 		//if Bob loose
 		if(GlobalGameSettings.SharedInstance.gameover && !bobCatched){
 			cross.GetComponent<CrossScript>().hideCross();

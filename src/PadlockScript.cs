@@ -207,7 +207,7 @@ public class PadlockScript : MonoBehaviour {
 				if (holeTimer <= 0.0f) {
 					signHoleX = signHoleX * (-1);
 					
-					if (GlobalGameSettings.SharedInstance.skin5PadlocksEasy) {
+					if (GlobalGameSettings.SharedInstance.skin5PadlocksEasy || GlobalGameSettings.SharedInstance.checkTrophyInSlots (4)) {
 						holeTimer = holeStopTime + (holeStopTime + GlobalGameSettings.SharedInstance.lockholeDirectionChangeCoef);
 						lockholeSpeed = UnityEngine.Random.Range (0.005f, GlobalGameSettings.SharedInstance.lockholeSpeedCoef);
 					} else {

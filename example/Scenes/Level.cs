@@ -201,8 +201,8 @@ namespace Example
 
 		// ---- Bob and the detective ----
 
-		/// <summary>BobHero standing at the start door, with his lift silhouette, lift shadow and
-		/// shocker line.</summary>
+		/// <summary>BobHero standing at the start door, with his lift silhouette, lift shadow, shocker
+		/// line and eyes.</summary>
 		static void LevelBob(float x, float floor)
 		{
 			GameObject bob = Build.Obj("BobHero", x, floor, null, "Player");
@@ -236,6 +236,10 @@ namespace Example
 			shocker.AddComponent<SkeletonAnimation>();
 			shocker.AddComponent<MeshRenderer>();
 			Build.Obj("ShockerMask", 0.75f, 0.6f, bob.transform);
+			// The eyes that blink in the dark while Bob hides in a shadow (BlinkScript moves them about).
+			GameObject eyes = Build.Obj("bobEyes", 0f, 0.9f, bob.transform);
+			eyes.AddComponent<SkeletonAnimation>();
+			eyes.AddComponent<BlinkScript>();
 			Build.Image("bobInLift", 0f, 10f);
 			Build.Image("bobShadow", 0f, 10f);
 		}

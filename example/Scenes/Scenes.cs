@@ -13,6 +13,8 @@ namespace Example
 			Engine.RegisterPrefab("FlyMoney", FlyMoney);
 			Engine.RegisterPrefab("FlyTrophy", FlyTrophy);
 			Engine.RegisterPrefab("Note", Note);
+			RegisterPuzzlePrefabs();
+			RegisterEnemyPrefabs();
 			Engine.RegisterScene("BobsRoom", BobsRoom);
 			Engine.RegisterScene("LevelComplete", LevelComplete);
 			Engine.RegisterScene("LevelFail", LevelFail);
