@@ -413,7 +413,8 @@ public class BobScript : MonoBehaviour {
 					// event was recorded last.
 					transform.position = checkPointsVec[0];
 						restoreBobStateBeforeAlert();
-						Destroy(GameObject.Find("RewindScreen").gameObject);
+						// Emptied, not destroyed: a later catch rewinds onto this screen again.
+						RewindScreen.sprite = null;
 						
 						bobIcons.showIcon(12);
 						objectNearBob = GameObject.Find("alertDoor").gameObject;
@@ -504,18 +505,19 @@ public class BobScript : MonoBehaviour {
 					}
 				} 
 				//USE OF gadget
+				// "umbrella" too: the second press there closes the umbrella (useGadgetInSlot).
 				if (Input.GetKeyDown(KeyCode.Alpha1)) {
-					if(currentAction == "bobStay" || currentAction == "bobInShadow"){
+					if(currentAction == "bobStay" || currentAction == "bobInShadow" || currentAction == "umbrella"){
 						useGadgetInSlot(0);
 					}
 				} 
 				if (Input.GetKeyDown(KeyCode.Alpha2)) {
-					if(currentAction == "bobStay" || currentAction == "bobInShadow"){
+					if(currentAction == "bobStay" || currentAction == "bobInShadow" || currentAction == "umbrella"){
 						useGadgetInSlot(1);
 					}
 				} 
 				if (Input.GetKeyDown(KeyCode.Alpha3)) {
-					if(currentAction == "bobStay" || currentAction == "bobInShadow"){
+					if(currentAction == "bobStay" || currentAction == "bobInShadow" || currentAction == "umbrella"){
 						useGadgetInSlot(2);
 					}
 				} 

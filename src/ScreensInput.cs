@@ -104,7 +104,7 @@ public class ScreensInput : MonoBehaviour {
 			bob.upKey = true;
 		}else if(hitName == "gameGadgetSlot1" || hitName == "gameGadgetSlot2" || hitName == "gameGadgetSlot3"){
 			// Same states as the 1, 2 and 3 keys.
-			if(bob.currentAction == "bobStay" || bob.currentAction == "bobInShadow"){
+			if(bob.currentAction == "bobStay" || bob.currentAction == "bobInShadow" || bob.currentAction == "umbrella"){
 				if(hitName == "gameGadgetSlot1"){
 					bob.useGadgetInSlot(0);
 				}else if(hitName == "gameGadgetSlot2"){

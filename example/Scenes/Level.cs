@@ -17,7 +17,8 @@
 //   Floor 3, y  1.0: alertDoor -5.0 (opens alertStair3 -5.0 -> alertStair1), doorStair3 -2.0,
 //                    liftC3 6.0; the Detective waits above x 7.4 and drops in there.
 // Free places for puzzles and enemies: floor 1 x 3..4.4, floor 2 x -8.3..-6.1 and 3.2..5.4,
-// floor 3 x -8.3..-5.6 and -1.4..5.4 (the Grates container is empty; no enemy sensors yet).
+// floor 3 x -8.3..-5.6 and -1.4..0.6 (LevelEnemies adds stairs at 1.0..5.0 up to its floor 4, the
+// grates and the sensors).
 using Spine;
 using Spine.Unity;
 using UnityEngine;
@@ -181,7 +182,7 @@ namespace Example
 			o.AddComponent<LevelTargetScript>().progressMask = Build.Image("progressMask", 0f, 1f, o.transform).transform;
 		}
 
-		/// <summary>The alert door (tag "Alerts") with its progress bar and the (empty) grates container.</summary>
+		/// <summary>The alert door (tag "Alerts") with its progress bar and the grates container.</summary>
 		static void LevelAlertDoor(Transform level, float x, float floor, string stair)
 		{
 			GameObject o = LevelZone(level, "alertDoor", x, floor, "Alerts");

@@ -14,8 +14,8 @@
 //                   sensor4x -2.7..-1.9 (no one); sensor4s -4.4..-2.7: guard2 (Guard: only the stun
 //                   gun stops him, patrol -3.8..-3.1).
 //     east   4.7..8.3, sensor4e: Mummy (patrol 5.8..6.8), stairE4 7.9.
-// Floors 1-3 get a sensor each (sensor1-3) for the detective; removeDetective2 (floor 2, x -1.4)
-// opens door1 when the detective passes; the grates over floors 1 and 2 drop at the alert.
+// Floors 1-3 get a sensor each (sensor1-3) for the detective; removeDetective3 (floor 3, x 7.4, where
+// he lands) opens padlock1's side door for him; the grates over floors 1 and 2 drop at the alert.
 using Spine.Unity;
 using UnityEngine;
 
@@ -55,8 +55,9 @@ namespace Example
 			LevelGuard(top, "guard2", -3.4f, -3.8f, -3.1f, EnemyScript.ComponentType.Guard, stun);
 			LevelMummy(top, 6.3f, 5.8f, 6.8f, east);
 
-			// The detective opens door1 on his way along floor 2.
-			LevelZone(level, "removeDetective2", -1.4f, Floor2, "remove_by_detective", 0.2f).AddComponent<RemoveDetectivePoint>().doorNames.Add("door1");
+			// Where the detective lands he opens the padlocked side door (LevelPuzzles' padlock1), so
+			// he can follow Bob anywhere.
+			LevelZone(level, "removeDetective3", 7.4f, Floor3, "remove_by_detective", 0.2f).AddComponent<RemoveDetectivePoint>().doorNames.Add("padlock1");
 
 			// Grates over the windows at the ends of floors 1 and 2: they drop when the alert opens.
 			Transform grates = level.Find("Grates");
@@ -72,15 +73,15 @@ namespace Example
 			return o.AddComponent<EnemiesSensorScript>();
 		}
 
-		/// <summary>A walking figure standing on the floor: animation, a body (kinematic: it moves
-		/// itself and does not fall) and a trigger that Bob touches, and its sounds.</summary>
-		static GameObject LevelFigure(Transform parent, string name, float x, float floor, string tag, float width, string anim)
+		/// <summary>A walking figure standing on floor 4: animation, a body (kinematic: it moves
+		/// itself and does not fall), a trigger that Bob touches, and its sounds.</summary>
+		static GameObject LevelFigure(Transform parent, string name, float x, string tag, float width, float height, string anim)
 		{
-			GameObject o = Build.Obj(name, x, floor, parent, tag);
+			GameObject o = Build.Obj(name, x, Floor4, parent, tag);
 			o.AddComponent<SkeletonAnimation>().AnimationName = anim;
 			o.AddComponent<MeshRenderer>().sortingLayerName = "objects";
 			o.AddComponent<Rigidbody2D>().isKinematic = true;
-			Build.Box(o, width, 1.2f, true).offset = new Vector2(0f, 0.6f);
+			Build.Box(o, width, height, true).offset = new Vector2(0f, height / 2f);
 			Build.Audio(o);
 			return o;
 		}
@@ -96,9 +97,7 @@ namespace Example
 		/// <summary>An animated mark (alert, sleep, shock) of the figure's, hidden.</summary>
 		static MeshRenderer LevelMeshMark(Transform figure, string name, float x, float y)
 		{
-			GameObject o = Build.Obj(figure.name + name, x, y, figure);
-			o.AddComponent<SkeletonAnimation>().AnimationName = name;
-			MeshRenderer r = o.AddComponent<MeshRenderer>();
+			MeshRenderer r = Build.Obj(figure.name + name, x, y, figure).AddComponent<MeshRenderer>();
 			r.sortingOrder = -10;
 			return r;
 		}
@@ -107,9 +106,7 @@ namespace Example
 		{
 			// A narrow trigger: Bob touches it within 0.45, so his kick (0.3 s later) still reaches
 			// a guard walking away (0.7).
-			GameObject o = LevelFigure(parent, name, x, Floor4, "Enemies", 0.4f, "anim_idle");
-			o.GetComponent<BoxCollider2D>().size = new Vector2(0.4f, 1f);
-			o.GetComponent<BoxCollider2D>().offset = new Vector2(0f, 0.5f);
+			GameObject o = LevelFigure(parent, name, x, "Enemies", 0.4f, 1f, "anim_idle");
 			EnemyScript guard = o.AddComponent<EnemyScript>();
 			guard.enemyType = type;
 			guard.sensor = sensor;
@@ -123,7 +120,7 @@ namespace Example
 			guard.alertSprite = LevelMeshMark(o.transform, "Alert", 0f, 1.5f);
 			guard.sleepSprite = LevelMeshMark(o.transform, "Sleep", 0.45f, 0.5f);
 			guard.shockSprite = LevelMeshMark(o.transform, "Shock", 0f, 0.6f);
-			guard.shockAnim = guard.shockSprite.GetComponent<SkeletonAnimation>();
+			guard.shockAnim = guard.shockSprite.gameObject.AddComponent<SkeletonAnimation>();
 		}
 
 		/// <summary>The warning icon (back and orange fill) over a figure, and the mask that rises over
@@ -157,7 +154,7 @@ namespace Example
 		static void LevelMummy(Transform parent, float x, float left, float right, EnemiesSensorScript sensor)
 		{
 			// Bob touches it within 0.65: his kick (reach 0.7) lands before its grip (0.6).
-			MummyScript mummy = LevelFigure(parent, "Mummy", x, Floor4, "Enemies", 0.8f, "anim_idle1").AddComponent<MummyScript>();
+			MummyScript mummy = LevelFigure(parent, "Mummy", x, "Enemies", 0.8f, 1.2f, "anim_idle1").AddComponent<MummyScript>();
 			mummy.sensor = sensor;
 			mummy.direction = "left";
 			mummy.leftEnd = left;
@@ -168,7 +165,7 @@ namespace Example
 
 		static void LevelRobot(Transform parent, string name, float x, float left, float right, EnemiesSensorScript sensor)
 		{
-			GameObject o = LevelFigure(parent, name, x, Floor4, "Robot", 0.5f, "robot_idle_front");
+			GameObject o = LevelFigure(parent, name, x, "Robot", 0.5f, 1f, "robot_idle_front");
 			RobotScript robot = o.AddComponent<RobotScript>();
 			robot.sensor = sensor;
 			robot.direction = "left";
@@ -184,7 +181,7 @@ namespace Example
 
 		static void LevelScientist(Transform parent, string name, float x)
 		{
-			GameObject o = LevelFigure(parent, name, x, Floor4, "Robot", 0.5f, "anim_idle");
+			GameObject o = LevelFigure(parent, name, x, "Robot", 0.5f, 1.2f, "anim_idle");
 			// He walks the floor without gravity; a solid box over Bob's head height turns him at the
 			// walls without pushing Bob (in Unity their layers would keep them apart).
 			Rigidbody2D body = o.GetComponent<Rigidbody2D>();
