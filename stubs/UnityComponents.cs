@@ -170,10 +170,8 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetMouseButton(int button) { return button == 0 && held.Contains(KeyCode.Mouse0); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down.Contains(KeyCode.Mouse0); }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up.Contains(KeyCode.Mouse0); }
 	}
@@ -205,7 +203,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Kept in a JSON file (path: PlayerPrefs.FilePath, a setting), written on every change.</summary>
+	/// <summary>Kept in a JSON file (path: PlayerPrefs.FilePath, a setting), written by Save.</summary>
 	public static class PlayerPrefs
 	{
 		public static string FilePath = "playerprefs.json";
@@ -224,31 +222,15 @@ namespace UnityEngine
 		}
 		/// <summary>Forgets what was read, so the file is read again (a restart).</summary>
 		public static void Reload() { values = null; }
-		static void Set(string key, object value)
-		{
-			Values[key] = JsonSerializer.SerializeToElement(value);
-			Save();
-		}
+		static void Set(string key, object value) { Values[key] = JsonSerializer.SerializeToElement(value); }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
 			JsonElement v;
 			return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.Number ? v.GetInt32() : defaultValue;
 		}
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue)
-		{
-			JsonElement v;
-			return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
-		}
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue)
 		{
 			JsonElement v;

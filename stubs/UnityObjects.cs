@@ -67,8 +67,6 @@ namespace UnityEngine
 			active = value;
 			if (!value) Engine.StopCoroutinesUnder(this);
 		}
-		public bool CompareTag(string t) { return tag == t; }
-
 		public T GetComponent<T>() where T : class
 		{
 			foreach (Component c in components)
@@ -99,7 +97,6 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 	}
 
 	/// <summary>Position, scale and parent; rotation is kept but not applied (2D, unrotated).</summary>
@@ -149,8 +146,6 @@ namespace UnityEngine
 			if (newParent != null) newParent.children.Add(this);
 			position = world;
 		}
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		/// <summary>A child by name, or a path of names separated by '/'.</summary>
 		public Transform Find(string path)
 		{
@@ -185,8 +180,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
 
 	public class YieldInstruction { }

@@ -10,11 +10,10 @@ using Xunit;
 
 namespace Tests
 {
+	using static Play;
+
 	public class EffectTests
 	{
-		static GlobalGameSettings S { get { return Play.Settings; } }
-		static Transform Bob { get { return Play.Find("BobHero").transform; } }
-		static BobScript BobScript { get { return Play.Find("BobHero").GetComponent<BobScript>(); } }
 		static DetectiveScript Detective { get { return Play.Find("Detective").GetComponent<DetectiveScript>(); } }
 
 		/// <summary>Saves the progress (training done, then the room's <paramref name="room"/>) as the
@@ -31,18 +30,6 @@ namespace Tests
 			p.Do("click menuPlayButton", "click levelBuildNumber1", "wait 1.2");
 			Assert.Equal("France1", p.Scene);
 			return p;
-		}
-
-		/// <summary>Up pressed for a moment (a single frame can fall between two physics steps).</summary>
-		static void Up(Play p) { p.Do("press UpArrow", "wait 0.05", "release UpArrow"); }
-
-		/// <summary>Holds the arrow towards x until Bob gets there.</summary>
-		static void WalkTo(Play p, float x)
-		{
-			bool left = x < Bob.position.x;
-			p.Do(left ? "press LeftArrow" : "press RightArrow");
-			for (int i = 0; i < 1000 && (left ? Bob.position.x > x : Bob.position.x < x); i++) p.Do("wait 0.02");
-			p.Do(left ? "release LeftArrow" : "release RightArrow");
 		}
 
 		/// <summary>A finger held on the named object for a while (a click lasts one frame only).</summary>
@@ -166,11 +153,11 @@ namespace Tests
 				Assert.Equal(1.764f, (Bob.position.x - x) / 2f, 2);
 
 				// Trophy 3: the lift rides 20% faster (1.2 x 1.2 a second).
-				WalkTo(p, 0f);
-				Up(p);
+				p.WalkTo(0f);
+				p.Up();
 				p.Do("wait 1");
-				WalkTo(p, 6f);
-				Up(p);
+				p.WalkTo(6f);
+				p.Up();
 				p.Do("wait 1.4");
 				float y = Play.Find("bobShadow").transform.position.y;
 				p.Do("wait 0.5");
@@ -178,11 +165,11 @@ namespace Tests
 
 				// Trophy 4: the pin drifts slowly (0.005 to 0.01 a frame) after each turn as well.
 				p.Do("wait 2.5");
-				Up(p);
+				p.Up();
 				p.Do("wait 4");
 				Assert.Equal(-1.4f, Bob.position.y, 2);
-				WalkTo(p, -5.6f);
-				Up(p);
+				p.WalkTo(-5.6f);
+				p.Up();
 				Transform hole = Play.Find("lockhole1").transform;
 				float most = 0f;
 				for (int i = 0; i < 240; i++)
@@ -214,7 +201,7 @@ namespace Tests
 				SkeletonAnimation eyes = Play.Find("bobEyes").GetComponent<SkeletonAnimation>();
 				p.Do("wait 8");
 				Assert.Null(eyes.AnimationName);
-				WalkTo(p, -3.6f);
+				p.WalkTo(-3.6f);
 				p.Do("wait 0.5", "wait 3.8");
 				Assert.Equal("bobInShadow", BobScript.currentAction);
 				Assert.Null(eyes.AnimationName);
@@ -227,7 +214,7 @@ namespace Tests
 				Assert.NotEqual(spot, eyes.transform.localPosition);
 
 				spot = eyes.transform.localPosition;
-				WalkTo(p, -2.4f);
+				p.WalkTo(-2.4f);
 				p.Do("wait 8");
 				Assert.Equal(spot, eyes.transform.localPosition);
 			}

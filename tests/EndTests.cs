@@ -5,6 +5,8 @@ using Xunit;
 
 namespace Tests
 {
+	using static Play;
+
 	public class EndTests
 	{
 		/// <summary>The state BobScript leaves at the exit door of a level (stars and time by setScore),
@@ -32,8 +34,6 @@ namespace Tests
 			Application.LoadLevel("LevelFail");
 			return p.Do("wait 0.1");
 		}
-
-		static string Text(string name) { return Play.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
 
 		[Fact]
 		public void LevelCompleteShowsAnnouncerTrophyScoresAndStarsThenTriesAnAdAndGoesToTheRoom()

@@ -9,12 +9,11 @@ using Xunit;
 
 namespace Tests
 {
+	using static Play;
+
 	public class EnemyTests
 	{
-		static Transform Bob { get { return Play.Find("BobHero").transform; } }
-		static BobScript BobScript { get { return Play.Find("BobHero").GetComponent<BobScript>(); } }
 		static T Get<T>(string name) where T : Component { return Play.Find(name).GetComponent<T>(); }
-		static string Sprite(string name) { return Play.Find(name).GetComponent<SpriteRenderer>().sprite.name; }
 
 		/// <summary>Saves levels 1..n-1 won, level n open and the gadgets in the slots, then opens France n
 		/// from the map.</summary>
@@ -39,16 +38,6 @@ namespace Tests
 			p.Do("click menuPlayButton", "click levelBuildNumber" + n, "wait 1.2");
 		}
 
-		static Play Up(Play p) { return p.Do("press UpArrow", "wait 0.05", "release UpArrow"); }
-
-		static void WalkTo(Play p, float x)
-		{
-			bool left = x < Bob.position.x;
-			p.Do(left ? "press LeftArrow" : "press RightArrow");
-			for (int i = 0; i < 1000 && (left ? Bob.position.x > x : Bob.position.x < x); i++) p.Do("wait 0.02");
-			p.Do(left ? "release LeftArrow" : "release RightArrow");
-		}
-
 		static void Until(Play p, Func<bool> done)
 		{
 			for (int i = 0; i < 3000 && !done(); i++) p.Do("wait 0.02");
@@ -58,12 +47,12 @@ namespace Tests
 		/// <summary>From the start door up the stair and the lift to floor 3, then up its stair at x.</summary>
 		static void Floor4(Play p, float stair)
 		{
-			WalkTo(p, 0f);
-			Up(p).Do("wait 1");
-			WalkTo(p, 6f);
-			Up(p).Do("wait 4.5");
-			WalkTo(p, stair);
-			Up(p).Do("wait 1");
+			p.WalkTo(0f);
+			p.Up().Do("wait 1");
+			p.WalkTo(6f);
+			p.Up().Do("wait 4.5");
+			p.WalkTo(stair);
+			p.Up().Do("wait 1");
 			Assert.Equal(3.4f, Bob.position.y, 2);
 		}
 
@@ -95,7 +84,7 @@ namespace Tests
 				Floor4(p, 1.4f);
 				RobotScript robot = Get<RobotScript>("robot1");
 				ScientistScript scientist = Get<ScientistScript>("scientist1");
-				WalkTo(p, -8f);
+				p.WalkTo(-8f);
 				Assert.True(p.Saw("[sound] robot1: robotAngry"));
 				Assert.Equal("off", robot.currentAction);
 				Assert.Equal("Untagged", robot.tag);
@@ -104,13 +93,13 @@ namespace Tests
 
 				// The guard patrols; Bob in his sight makes him suspicious; a kick before the alarm
 				// knocks him out and his body lies there.
-				WalkTo(p, -4.9f);
-				Up(p).Do("wait 1");
-				WalkTo(p, 3f);
-				Up(p).Do("wait 1");
-				WalkTo(p, 3f);
+				p.WalkTo(-4.9f);
+				p.Up().Do("wait 1");
+				p.WalkTo(3f);
+				p.Up().Do("wait 1");
+				p.WalkTo(3f);
 				CameraTurns(p, "right");
-				WalkTo(p, 0.75f);
+				p.WalkTo(0.75f);
 				Assert.Equal("green", Get<CameraScript>("camera1").camera_status);
 				EnemyScript guard = Get<EnemyScript>("guard1");
 				float start = guard.transform.position.x;
@@ -128,7 +117,7 @@ namespace Tests
 
 				// Back in the camera's view while it looks that way: it warns, then raises the alarm.
 				CameraTurns(p, "left");
-				WalkTo(p, 1.8f);
+				p.WalkTo(1.8f);
 				Assert.Equal("cameraYellow", Sprite("camera1"));
 				p.Do("wait 0.9");
 				Assert.True(p.Saw("[sound] camera1: cameraAttack"));
@@ -147,19 +136,19 @@ namespace Tests
 			{
 				Floor4(p, 3f);
 				CameraScript camera = Get<CameraScript>("camera1");
-				WalkTo(p, 3f);
+				p.WalkTo(3f);
 				p.Do("wait 0.1", "key Alpha1", "wait 1.8");
 				Assert.True(p.Saw("[sound] topBar: bobPhoto"));
 				Assert.EndsWith("Off", Sprite("camera1"));
 				Assert.Equal(0, Play.Settings.gadgetSlots[0]);
 				CameraTurns(p, "left");
-				WalkTo(p, 0.75f);
+				p.WalkTo(0.75f);
 				Assert.Equal("green", camera.camera_status);
 
 				// guard1 walks away: Bob behind him is not seen, and kicks; the box covers the body.
 				EnemyScript guard = Get<EnemyScript>("guard1");
 				Until(p, () => guard.currentAction == "walk" && guard.direction == "left");
-				WalkTo(p, guard.transform.position.x - 0.3f);
+				p.WalkTo(guard.transform.position.x - 0.3f);
 				Assert.Equal("kicked", guard.currentAction);
 				p.Do("wait 0.1", "key Alpha2", "wait 0.8");
 				Assert.Equal("BoxCovered", guard.name);
@@ -168,7 +157,7 @@ namespace Tests
 
 				// guard2 only falls to the stun gun, on contact.
 				EnemyScript guard2 = Get<EnemyScript>("guard2");
-				WalkTo(p, -2.3f);
+				p.WalkTo(-2.3f);
 				Until(p, () => guard2.currentAction == "walk" && guard2.direction == "left");
 				p.Do("press LeftArrow");
 				Until(p, () => BobScript.currentAction == "bobShock");
@@ -181,9 +170,9 @@ namespace Tests
 				Open(p, 12, 5, 6, 0);
 				Floor4(p, 3f);
 				camera = Get<CameraScript>("camera1");
-				WalkTo(p, 3f);
+				p.WalkTo(3f);
 				CameraTurns(p, "right");
-				WalkTo(p, 1.7f);
+				p.WalkTo(1.7f);
 				p.Do("wait 0.1", "key Alpha2", "wait 1.5");
 				Assert.Equal("umbrella", BobScript.currentAction);
 				CameraTurns(p, "left");
@@ -193,10 +182,10 @@ namespace Tests
 				p.Do("wait 0.1", "key Alpha2", "wait 0.5");
 				Assert.Equal("bobStay", BobScript.currentAction);
 				Assert.Equal(0, Play.Settings.gadgetSlots[1]);
-				WalkTo(p, 0.75f);
+				p.WalkTo(0.75f);
 				guard = Get<EnemyScript>("guard1");
 				Until(p, () => guard.direction == "left" && guard.transform.position.x < -0.8f);
-				WalkTo(p, 0.1f);
+				p.WalkTo(0.1f);
 				p.Do("wait 0.1", "key Alpha1", "wait 1.5");
 				Assert.Equal("kicked", guard.currentAction);
 				Assert.Equal(0, Play.Settings.gadgetSlots[0]);
@@ -211,10 +200,10 @@ namespace Tests
 			using (Play p = Level(5, 2))
 			{
 				Floor4(p, 3f);
-				WalkTo(p, 3f);
+				p.WalkTo(3f);
 				p.Do("wait 0.1", "key Alpha1", "wait 1.8");
 				Assert.Equal(0, Play.Settings.gadgetSlots[0]);
-				WalkTo(p, 0.2f);
+				p.WalkTo(0.2f);
 				Until(p, () => Play.Settings.gameover);
 				Assert.True(p.Saw("[sound] guard1: guardRadio"));
 				p.Do("wait 1.6");
@@ -233,11 +222,11 @@ namespace Tests
 		{
 			using (Play p = Level(2))
 			{
-				WalkTo(p, 0f);
-				Up(p).Do("wait 1");
-				WalkTo(p, 6f);
-				Up(p).Do("wait 4.5");
-				WalkTo(p, -5f);
+				p.WalkTo(0f);
+				p.Up().Do("wait 1");
+				p.WalkTo(6f);
+				p.Up().Do("wait 4.5");
+				p.WalkTo(-5f);
 				DetectiveScript detective = Get<DetectiveScript>("Detective");
 				Transform grate = Play.Find("grate1").transform;
 				float grateOpen = grate.position.y, sideDoor = Play.Find("sidedoor1").transform.position.y;
@@ -257,14 +246,14 @@ namespace Tests
 				Assert.Equal(grateOpen - 1f, grate.position.y, 2);
 
 				// Bob's way: down the lift, the stash on floor 2 (200), down the stair to floor 1.
-				WalkTo(p, 6f);
-				Up(p).Do("wait 4.5");
-				WalkTo(p, 2.5f);
-				Up(p).Do("wait 1.5");
+				p.WalkTo(6f);
+				p.Up().Do("wait 4.5");
+				p.WalkTo(2.5f);
+				p.Up().Do("wait 1.5");
 				Assert.Equal(200, Play.Settings.levelMoney);
-				WalkTo(p, 0f);
-				Up(p).Do("wait 1");
-				WalkTo(p, -2.4f);
+				p.WalkTo(0f);
+				p.Up().Do("wait 1");
+				p.WalkTo(-2.4f);
 
 				// Meanwhile he dropped in where Bob was recorded taking the lift (opening the padlocked
 				// side door where he lands) and came down it; he takes the stair after Bob and catches
@@ -308,9 +297,9 @@ namespace Tests
 
 				// The camera sees Bob only on the side it looks at; in the training level its alarm
 				// ends nothing.
-				WalkTo(p, 3f);
+				p.WalkTo(3f);
 				CameraTurns(p, "right");
-				WalkTo(p, 1.8f);
+				p.WalkTo(1.8f);
 				p.Do("wait 1");
 				Assert.Equal("green", Get<CameraScript>("camera1").camera_status);
 				CameraTurns(p, "left");
@@ -319,10 +308,10 @@ namespace Tests
 				Assert.False(Play.Settings.gameover);
 
 				// Behind a walking guard Bob is not seen; a kick lands only within 0.7.
-				WalkTo(p, 0.75f);
+				p.WalkTo(0.75f);
 				EnemyScript guard = Get<EnemyScript>("guard1");
 				Until(p, () => guard.direction == "left" && guard.transform.position.x < -0.6f);
-				WalkTo(p, 0.2f);
+				p.WalkTo(0.2f);
 				BobScript.bobKick = true;
 				p.Do("wait 0.1");
 				Assert.Equal("walk", guard.currentAction);
@@ -341,11 +330,11 @@ namespace Tests
 		{
 			using (Play p = Level(5, 2))
 			{
-				WalkTo(p, 0f);
-				Up(p).Do("wait 1");
-				WalkTo(p, 6f);
-				Up(p).Do("wait 4.5");
-				WalkTo(p, -5f);
+				p.WalkTo(0f);
+				p.Up().Do("wait 1");
+				p.WalkTo(6f);
+				p.Up().Do("wait 4.5");
+				p.WalkTo(-5f);
 				p.Do("press UpArrow", "wait 2.2", "release UpArrow");
 				Assert.True(BobScript.recOn);
 
@@ -375,9 +364,9 @@ namespace Tests
 				target.SetActive(false);
 
 				// The photo of the camera, then the detective comes up the same stair and catches Bob.
-				WalkTo(p, 3f);
-				Up(p).Do("wait 1");
-				WalkTo(p, 3f);
+				p.WalkTo(3f);
+				p.Up().Do("wait 1");
+				p.WalkTo(3f);
 				p.Do("wait 0.1", "key Alpha1", "wait 1.8");
 				Assert.EndsWith("Off", Sprite("camera1"));
 				Until(p, () => Play.Settings.gameover);
@@ -405,7 +394,7 @@ namespace Tests
 				Assert.Equal("Padlocks", Play.Find("padlock1").tag);
 
 				// Caught again later, Bob is rewound to the alert again.
-				WalkTo(p, -3f);
+				p.WalkTo(-3f);
 				Play.Settings.gameover = true;
 				p.Do("wait 3");
 				Assert.Equal(-5.15f, Bob.position.x, 1);

@@ -5,20 +5,11 @@ using Xunit;
 
 namespace Tests
 {
+	using static Play;
+
 	public class LevelTests
 	{
-		static Transform Bob { get { return Play.Find("BobHero").transform; } }
-		static BobScript BobScript { get { return Play.Find("BobHero").GetComponent<BobScript>(); } }
 		static float Alpha(string name) { return Play.Find(name).GetComponent<SpriteRenderer>().color.a; }
-		static string Sprite(string name) { return Play.Find(name).GetComponent<SpriteRenderer>().sprite.name; }
-
-		/// <summary>A new game: the menu's play and skip buttons load the training level.</summary>
-		static Play Training()
-		{
-			Play p = new Play();
-			p.Do("click menuPlayButton", "click skipButton");
-			return p;
-		}
 
 		/// <summary>Saves levels 1..n open (the trophies before n taken) and opens France n from the map.</summary>
 		static void France(Play p, int n)
@@ -32,18 +23,6 @@ namespace Tests
 			p.Start();
 			p.Do("click menuPlayButton", "click levelBuildNumber" + n, "wait 1.2");
 			Assert.Equal("France" + n, p.Scene);
-		}
-
-		/// <summary>Up pressed for a moment (a single frame can fall between two physics steps).</summary>
-		static Play Up(Play p) { return p.Do("press UpArrow", "wait 0.05", "release UpArrow"); }
-
-		/// <summary>Holds the arrow towards x until Bob gets there.</summary>
-		static void WalkTo(Play p, float x)
-		{
-			bool left = x < Bob.position.x;
-			p.Do(left ? "press LeftArrow" : "press RightArrow");
-			for (int i = 0; i < 1000 && (left ? Bob.position.x > x : Bob.position.x < x); i++) p.Do("wait 0.02");
-			p.Do(left ? "release LeftArrow" : "release RightArrow");
 		}
 
 		[Fact]
@@ -95,12 +74,12 @@ namespace Tests
 				p.Do("release LeftArrow", "wait 8");
 				Assert.Equal("bobIdle", BobScript.currentAction);
 
-				WalkTo(p, -3.6f);
+				p.WalkTo(-3.6f);
 				Assert.False(BobScript.wallLeft);
 				p.Do("wait 0.5");
 				Assert.True(BobScript.bobInShadow);
 				Assert.Equal("anim_shadow", Play.Find("BobHero").GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName);
-				WalkTo(p, -2.4f);
+				p.WalkTo(-2.4f);
 				p.Do("wait 0.5");
 				Assert.False(BobScript.bobInShadow);
 				Assert.Equal("bobStay", BobScript.currentAction);
@@ -113,12 +92,12 @@ namespace Tests
 			using (Play p = Training())
 			{
 				p.Do("wait 1.2");
-				WalkTo(p, 0f);
-				Up(p).Do("wait 1");
+				p.WalkTo(0f);
+				p.Up().Do("wait 1");
 				Assert.Equal(-1.4f, Bob.position.y, 2);
 				Assert.False(Play.Find("stairA1").GetComponent<StairsScript>().isBusy);
-				WalkTo(p, 6f);
-				Up(p).Do("wait 2");
+				p.WalkTo(6f);
+				p.Up().Do("wait 2");
 				Assert.Equal("bob", Play.Find("liftC3").GetComponent<ElevatorScript>().someOneInLift);
 				p.Do("wait 2.5");
 				Assert.Equal(1f, Bob.position.y, 2);
@@ -133,15 +112,15 @@ namespace Tests
 			using (Play p = Training())
 			{
 				p.Do("wait 1.2");
-				WalkTo(p, -5.4f);
-				Up(p);
+				p.WalkTo(-5.4f);
+				p.Up();
 				Assert.NotNull(Play.Find("FlyMoney(Clone)"));
 				p.Do("wait 1.5");
 				Assert.Null(Play.Find("FlyMoney(Clone)"));
 				Assert.Equal(150, Play.Settings.levelMoney);
 				Assert.Equal(new[] { "digit0", "digit5", "digit1" }, new[] { Sprite("mdc1"), Sprite("mdc2"), Sprite("mdc3") });
-				WalkTo(p, 2f);
-				Up(p).Do("wait 1.5");
+				p.WalkTo(2f);
+				p.Up().Do("wait 1.5");
 				Assert.True(p.Saw("[sound] topBar: bobMoney2Sound"));
 				Assert.Null(Play.Find("money2"));
 				Assert.Null(Play.Find("FlyMoney(Clone)"));
@@ -153,7 +132,7 @@ namespace Tests
 				Play.Settings.saveBobsRoomProgress();
 				p.Start();
 				p.Do("click menuPlayButton", "click skipButton", "wait 1.2");
-				WalkTo(p, -4.5f);
+				p.WalkTo(-4.5f);
 				p.Do("wait 1.5");
 				Assert.Null(Play.Find("money1"));
 				Assert.Equal(225, Play.Settings.levelMoney);
@@ -166,11 +145,11 @@ namespace Tests
 			using (Play p = new Play())
 			{
 				France(p, 1);
-				WalkTo(p, 0f);
-				Up(p).Do("wait 1");
-				WalkTo(p, 2.5f);
-				Up(p).Do("wait 1.5");
-				WalkTo(p, -4f);
+				p.WalkTo(0f);
+				p.Up().Do("wait 1");
+				p.WalkTo(2.5f);
+				p.Up().Do("wait 1.5");
+				p.WalkTo(-4f);
 				p.Do("press UpArrow", "wait 3");
 				Assert.Null(Play.Find("FlyTrophy"));
 				p.Do("wait 1", "release UpArrow");
@@ -180,9 +159,9 @@ namespace Tests
 				Assert.Equal("endLevel", Play.Find("endDoor").tag);
 				Assert.Equal(1, Play.Settings.currentLevelTrophy);
 
-				WalkTo(p, 0f);
-				Up(p).Do("wait 1");
-				WalkTo(p, 7.2f);
+				p.WalkTo(0f);
+				p.Up().Do("wait 1");
+				p.WalkTo(7.2f);
 				Assert.Equal(1f, Alpha("wellDone"));
 				p.Do("wait 2.2");
 				Assert.Equal("LevelComplete", p.Scene);
@@ -198,9 +177,9 @@ namespace Tests
 				// Played again, the trophy is owned: the target pays 30% of the level's loot.
 				p.Do("click levelBuildNumber1", "wait 1.2");
 				Assert.Null(Play.Find("levelTargetTrophy"));
-				WalkTo(p, 0f);
-				Up(p).Do("wait 1");
-				WalkTo(p, -4f);
+				p.WalkTo(0f);
+				p.Up().Do("wait 1");
+				p.WalkTo(-4f);
 				p.Do("press UpArrow", "wait 4", "release UpArrow");
 				Assert.Null(Play.Find("FlyTrophy"));
 				p.Do("wait 1.5");
@@ -214,14 +193,14 @@ namespace Tests
 			using (Play p = Training())
 			{
 				p.Do("wait 1.2");
-				WalkTo(p, 0f);
-				Up(p).Do("wait 1");
-				WalkTo(p, -4f);
+				p.WalkTo(0f);
+				p.Up().Do("wait 1");
+				p.WalkTo(-4f);
 				p.Do("press UpArrow", "wait 4", "release UpArrow");
 				Assert.Equal("tip8", Sprite("TipsMachine"));
-				WalkTo(p, 0f);
-				Up(p).Do("wait 1");
-				WalkTo(p, 7.2f);
+				p.WalkTo(0f);
+				p.Up().Do("wait 1");
+				p.WalkTo(7.2f);
 				p.Do("wait 2.2");
 				Assert.Equal("BobsRoom", p.Scene);
 				Assert.Equal(1, Play.Settings.levels[0]);
@@ -235,8 +214,8 @@ namespace Tests
 			using (Play p = Training())
 			{
 				p.Do("wait 1.2");
-				WalkTo(p, -1.8f);
-				Up(p).Do("wait 0.1");
+				p.WalkTo(-1.8f);
+				p.Up().Do("wait 0.1");
 				Assert.StartsWith("Today's Code \n", Play.Find("NoteText").GetComponent<UnityEngine.UI.Text>().text);
 				TimeCounterScript clock = Play.Find("TimeCounter").GetComponent<TimeCounterScript>();
 				int seconds = clock.getSeconds();

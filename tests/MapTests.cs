@@ -6,11 +6,11 @@ using Xunit;
 
 namespace Tests
 {
+	using static Play;
+
 	public class MapTests
 	{
-		static GlobalGameSettings S { get { return Play.Settings; } }
 		static float Y(string name) { return Play.Find(name).transform.localPosition.y; }
-		static string Sprite(string name) { return Play.Find(name).GetComponent<SpriteRenderer>().sprite.name; }
 
 		/// <summary>Saves level progress as a level's end does (levels[n-1], stars of level 1),
 		/// restarts and plays to the map.</summary>

@@ -25,6 +25,14 @@ namespace Tests
 			Start(mobile);
 		}
 
+		/// <summary>A new game: the menu's play and skip buttons load the training level.</summary>
+		public static Play Training()
+		{
+			Play p = new Play();
+			p.Do("click menuPlayButton", "click skipButton");
+			return p;
+		}
+
 		/// <summary>Starts (again) as a new run of the program would: the settings are read anew from the saved file.</summary>
 		public void Start(bool mobile = false)
 		{
@@ -34,6 +42,7 @@ namespace Tests
 		}
 
 		public static GlobalGameSettings Settings { get { return GlobalGameSettings.SharedInstance; } }
+		public static GlobalGameSettings S { get { return Settings; } }
 
 		public Play Do(params string[] commands)
 		{
@@ -41,8 +50,24 @@ namespace Tests
 			return this;
 		}
 
+		/// <summary>Up pressed for a moment (a single frame can fall between two physics steps).</summary>
+		public Play Up() { return Do("press UpArrow", "wait 0.05", "release UpArrow"); }
+
+		/// <summary>Holds the arrow towards x until Bob gets there.</summary>
+		public void WalkTo(float x)
+		{
+			bool left = x < Bob.position.x;
+			Do(left ? "press LeftArrow" : "press RightArrow");
+			for (int i = 0; i < 1000 && (left ? Bob.position.x > x : Bob.position.x < x); i++) Do("wait 0.02");
+			Do(left ? "release LeftArrow" : "release RightArrow");
+		}
+
 		public string Scene { get { return Application.loadedLevelName; } }
 		public static GameObject Find(string name) { return GameObject.Find(name); }
+		public static Transform Bob { get { return Find("BobHero").transform; } }
+		public static BobScript BobScript { get { return Find("BobHero").GetComponent<BobScript>(); } }
+		public static string Sprite(string name) { return Find(name).GetComponent<SpriteRenderer>().sprite.name; }
+		public static string Text(string name) { return Find(name).GetComponent<UnityEngine.UI.Text>().text; }
 		public bool Saw(string text) { lock (Printed) return Printed.Any(l => l.Contains(text)); }
 		public List<string> Screen() { return Example.Host.Screen(); }
 

@@ -8,37 +8,18 @@ using Xunit;
 
 namespace Tests
 {
+	using static Play;
+
 	public class PuzzleTests
 	{
-		static Transform Bob { get { return Play.Find("BobHero").transform; } }
-		static BobScript BobScript { get { return Play.Find("BobHero").GetComponent<BobScript>(); } }
-		static string Text(string name) { return Play.Find(name).GetComponent<Text>().text; }
 		static string Code(string door) { return Play.Find(door).GetComponent<DoorScript>().getDoorCode(); }
 		static float SideDoorY { get { return Play.Find("sidedoor1").transform.position.y; } }
-
-		/// <summary>A new game in the training level, Bob out of the start door.</summary>
-		static Play Training()
-		{
-			Play p = new Play();
-			p.Do("click menuPlayButton", "click skipButton", "wait 1.2");
-			return p;
-		}
-
-		static Play Up(Play p) { return p.Do("press UpArrow", "wait 0.05", "release UpArrow"); }
-
-		static void WalkTo(Play p, float x)
-		{
-			bool left = x < Bob.position.x;
-			p.Do(left ? "press LeftArrow" : "press RightArrow");
-			for (int i = 0; i < 1000 && (left ? Bob.position.x > x : Bob.position.x < x); i++) p.Do("wait 0.02");
-			p.Do(left ? "release LeftArrow" : "release RightArrow");
-		}
 
 		/// <summary>Up the stair in the middle of floor 1 to floor 2.</summary>
 		static void Floor2(Play p)
 		{
-			WalkTo(p, 0f);
-			Up(p).Do("wait 1");
+			p.WalkTo(0f);
+			p.Up().Do("wait 1");
 		}
 
 		/// <summary>Steers the lock-pick game's pin to the middle with the arrows, then tries (Up).</summary>
@@ -52,19 +33,19 @@ namespace Tests
 		[Fact]
 		public void TheNoteShowsTheCodeAndOnlyThatCodeOnThePanelOpensTheDoorAndItsStair()
 		{
-			using (Play p = Training())
+			using (Play p = Training().Do("wait 1.2"))
 			{
 				BobScript.recOn = true;
-				WalkTo(p, -1.8f);
-				Up(p);
+				p.WalkTo(-1.8f);
+				p.Up();
 				string code = Code("door1");
 				Assert.Equal("Today's Code \n" + code, Text("NoteText"));
 				p.Do("key RightArrow");
 				Assert.Null(Play.Find("Note(Clone)"));
 
 				Floor2(p);
-				WalkTo(p, -3f);
-				Up(p).Do("key Alpha1");
+				p.WalkTo(-3f);
+				p.Up().Do("key Alpha1");
 				// 1000 is no code: a code always starts or ends with a zero.
 				Assert.Equal(new[] { "1", "0", "0", "0" }, new[] { Text("codeDigit1"), Text("codeDigit2"), Text("codeDigit3"), Text("codeDigit4") });
 				Assert.Equal("Doors", Play.Find("door1").tag);
@@ -72,7 +53,7 @@ namespace Tests
 				Assert.Null(Play.Find("CodePanel(Clone)"));
 				Assert.False(BobScript.isBusy);
 
-				Up(p);
+				p.Up();
 				for (int i = 0; i < 4; i++)
 					for (int n = 0; n < code[i] - '0'; n++) p.Do("key Alpha" + (i + 1));
 				Assert.Null(Play.Find("CodePanel(Clone)"));
@@ -81,8 +62,8 @@ namespace Tests
 				Assert.True(p.Saw("[sound] topBar: doorOpenSound"));
 				Assert.Equal("CodePanels", BobScript.thisEventTags.Last());
 				Assert.Equal("codePanel1", BobScript.thisEvent.Last().name);
-				WalkTo(p, -2f);
-				Up(p).Do("wait 1");
+				p.WalkTo(-2f);
+				p.Up().Do("wait 1");
 				Assert.Equal(1f, Bob.position.y, 2);
 			}
 		}
@@ -90,19 +71,19 @@ namespace Tests
 		[Fact]
 		public void TheComputerShowsTheCodeTheHackerKitOpensItsDoorAndTheStairLeadsBehindTheLaser()
 		{
-			using (Play p = Training())
+			using (Play p = Training().Do("wait 1.2"))
 			{
 				BobScript.recOn = true;
 				Floor2(p);
-				WalkTo(p, 3.5f);
-				Up(p);
+				p.WalkTo(3.5f);
+				p.Up();
 				Assert.Equal(Code("door1"), Text("ComputerText"));
 				Assert.Null(Play.Find("computerTip"));
 				p.Do("key LeftArrow");
 				Assert.Null(Play.Find("Computer(Clone)"));
 
-				WalkTo(p, 4.6f);
-				Up(p).Do("wait 0.6");
+				p.WalkTo(4.6f);
+				p.Up().Do("wait 0.6");
 				Assert.Equal(Code("hackerDoor1").Substring(0, 1) + "***", Text("HackerText"));
 				Assert.Equal("HackerDoors", BobScript.thisEventTags.Last());
 				Assert.Equal("Untagged", Play.Find("hackerStair2").tag);
@@ -110,7 +91,7 @@ namespace Tests
 				Assert.Null(Play.Find("HackerKit(Clone)"));
 				Assert.Equal("Stairs", Play.Find("hackerStair3").tag);
 				Assert.False(BobScript.isBusy);
-				Up(p).Do("wait 1");
+				p.Up().Do("wait 1");
 				Assert.Equal(-7.7f, Bob.position.x, 2);
 				Assert.Equal(1f, Bob.position.y, 2);
 
@@ -125,18 +106,18 @@ namespace Tests
 		[Fact]
 		public void ThePadlockGameOpensTheSideDoorOrFailsAndTheMasterKeyOpensItAtOnce()
 		{
-			using (Play p = Training())
+			using (Play p = Training().Do("wait 1.2"))
 			{
 				BobScript.recOn = true;
 				Floor2(p);
-				WalkTo(p, -5.6f);
-				Up(p).Do("key UpArrow", "wait 1");
+				p.WalkTo(-5.6f);
+				p.Up().Do("key UpArrow", "wait 1");
 				Assert.True(p.Saw("[sound] topBar: lockFailSound"));
 				Assert.Null(Play.Find("Padlock(Clone)"));
 				Assert.False(BobScript.isBusy);
 				Assert.Equal(-0.3f, SideDoorY, 2);
 
-				Up(p);
+				p.Up();
 				Assert.NotNull(Play.Find("padlockTip"));
 				PickLock(p, "lockhole1");
 				p.Do("wait 1.5");
@@ -144,7 +125,7 @@ namespace Tests
 				Assert.Equal(10f, SideDoorY);
 				Assert.Equal("Untagged", Play.Find("padlock1").tag);
 				Assert.Equal("Padlocks", BobScript.thisEventTags.Last());
-				WalkTo(p, -7.5f);
+				p.WalkTo(-7.5f);
 				Assert.True(Bob.position.x < -7.5f);
 
 				Play.Settings.gadgetSlots[0] = 1;
@@ -152,7 +133,7 @@ namespace Tests
 				p.Start();
 				p.Do("click menuPlayButton", "click skipButton", "wait 1.2");
 				Floor2(p);
-				WalkTo(p, -5.6f);
+				p.WalkTo(-5.6f);
 				p.Do("key Alpha1");
 				Assert.Equal(10f, SideDoorY);
 				Assert.Equal(0, Play.Settings.gadgetSlots[0]);
@@ -163,12 +144,12 @@ namespace Tests
 		[Fact]
 		public void ALevelTwoPadlockNeedsBothPinsInTurn()
 		{
-			using (Play p = Training())
+			using (Play p = Training().Do("wait 1.2"))
 			{
 				Play.Find("padlock1").GetComponent<PadScript>().padLevel = 2;
 				Floor2(p);
-				WalkTo(p, -5.6f);
-				Up(p);
+				p.WalkTo(-5.6f);
+				p.Up();
 				Assert.Equal(0f, Play.Find("lockhole1").GetComponent<SpriteRenderer>().color.a);
 				PickLock(p, "lockhole21");
 				p.Do("wait 0.5");
@@ -178,7 +159,7 @@ namespace Tests
 				Assert.Null(Play.Find("Padlock(Clone)"));
 				Assert.Equal(-0.3f, SideDoorY, 2);
 
-				Up(p);
+				p.Up();
 				PickLock(p, "lockhole21");
 				p.Do("wait 0.5");
 				PickLock(p, "lockhole22");
@@ -190,26 +171,26 @@ namespace Tests
 		[Fact]
 		public void TheWiresOfTheElectricsSwitchTheLaserOffAndOpenThePanel()
 		{
-			using (Play p = Training())
+			using (Play p = Training().Do("wait 1.2"))
 			{
 				BobScript.recOn = true;
 				Floor2(p);
-				WalkTo(p, 6f);
-				Up(p).Do("wait 4.5");
-				WalkTo(p, -6.1f);
-				Up(p).Do("click closeWires");
+				p.WalkTo(6f);
+				p.Up().Do("wait 4.5");
+				p.WalkTo(-6.1f);
+				p.Up().Do("click closeWires");
 				Assert.Null(Play.Find("Wires(Clone)"));
 				Assert.False(BobScript.isBusy);
 				Assert.Equal("Electrics", BobScript.thisEventTags.Last());
 
-				Up(p).Do("click wireEnd1", "click wireSocket2");
+				p.Up().Do("click wireEnd1", "click wireSocket2");
 				Assert.True(p.Saw("[sound] topBar: lockFailSound"));
 				p.Do("click wireEnd1", "click wireSocket1", "click wireEnd2", "click wireSocket2", "click wireEnd3", "click wireSocket3");
 				Assert.Null(Play.Find("Wires(Clone)"));
 				Assert.Equal(10f, Play.Find("laser1").transform.position.y);
 				Assert.Equal("electricsOpen", Play.Find("electrics1").GetComponent<SpriteRenderer>().sprite.name);
 				Assert.Equal("Untagged", Play.Find("electrics1").tag);
-				WalkTo(p, -7.5f);
+				p.WalkTo(-7.5f);
 				p.Do("wait 2");
 				Assert.False(Play.Settings.gameover);
 				Assert.Equal("Level0", p.Scene);
@@ -219,7 +200,7 @@ namespace Tests
 		[Fact]
 		public void ADoorCodeHasTwoFiguresAndTheEasyCodeOfGavsCostumeOne()
 		{
-			using (Play p = Training())
+			using (Play p = Training().Do("wait 1.2"))
 			{
 				DoorScript door = Play.Find("door1").GetComponent<DoorScript>();
 				for (int i = 0; i < 40; i++)

@@ -9,10 +9,10 @@ using Xunit;
 
 namespace Tests
 {
+	using static Play;
+
 	public class RoomTests
 	{
-		static GlobalGameSettings S { get { return Play.Settings; } }
-
 		/// <summary>Saves the progress (training done, money, then <paramref name="progress"/>) as the
 		/// game saves it, starts again and goes MainMenu -> LevelMap -> BobsRoom like a player.</summary>
 		static Play Room(int money, Action<GlobalGameSettings> progress = null, bool withTimeServer = false)
@@ -30,9 +30,6 @@ namespace Tests
 			Assert.Equal("BobsRoom", p.Scene);
 			return p;
 		}
-
-		static string Sprite(string name) { return Play.Find(name).GetComponent<SpriteRenderer>().sprite.name; }
-		static string Text(string name) { return Play.Find(name).GetComponent<Text>().text; }
 
 		[Fact]
 		public void GadgetShopBuysSlotsAndGadgetsAndEquipsThem()
