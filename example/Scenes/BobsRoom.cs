@@ -2,8 +2,6 @@
 // daily bonus button, the main buttons, and the costume, gadget and trophy panels, which wait out of
 // view at y = -20 until their button opens them, with the new-gadget and new-costume windows and
 // the costume purchase dialog. Buttons sit on layer 5 (UI), where ButtonScript looks for taps.
-using Spine;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -54,20 +52,7 @@ namespace Example
 		static void RoomBob()
 		{
 			GameObject bob = Build.Obj("Costumes", -5.5f, -1.5f);
-			SkeletonAnimation anim = bob.AddComponent<SkeletonAnimation>();
-			anim.AnimationName = "idle";
-			anim.skeleton.slotNames.Add("hat");
-			ChangeSkeletonElements hat = bob.AddComponent<ChangeSkeletonElements>();
-			hat.hatSource = new AtlasAsset();
-			hat.hatSlot = "hat";
-			hat.hatBackName = "hat_back";
-			hat.hatFrontName = "hat_front";
-			hat.hatSideName = "hat_side";
-			foreach (string part in new[] { "back", "front", "side" })
-			{
-				anim.skeleton.defaultSkin.AddAttachment(0, "hat_" + part, new Attachment("hat_" + part, "bob_hat_" + part + "0001"));
-				for (int n = 1; n <= 22; n++) hat.hatSource.regionNames.Add("bob_hat_" + part + (n < 10 ? "000" : "00") + n);
-			}
+			Build.Bob(bob).AnimationName = "idle";
 			bob.AddComponent<CostumeManagerScript>();
 		}
 

@@ -1,5 +1,7 @@
 // Helpers for the scene builders: objects with blank placeholder sprites and clips (only names).
 using System.Collections.Generic;
+using Spine;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -79,6 +81,26 @@ namespace Example
 			AudioSource a = o.AddComponent<AudioSource>();
 			if (clip != null) a.clip = Clip(clip);
 			return a;
+		}
+
+		/// <summary>Bob's skeleton on the object, dressed by ChangeSkeletonElements: a hat slot "hat"
+		/// whose three attachments take the regions bob_hat_{back,front,side}0001..0024.</summary>
+		public static SkeletonAnimation Bob(GameObject o)
+		{
+			SkeletonAnimation anim = o.AddComponent<SkeletonAnimation>();
+			anim.skeleton.slotNames.Add("hat");
+			ChangeSkeletonElements hats = o.AddComponent<ChangeSkeletonElements>();
+			hats.hatSlot = "hat";
+			hats.hatBackName = "hat_back";
+			hats.hatFrontName = "hat_front";
+			hats.hatSideName = "hat_side";
+			hats.hatSource = new AtlasAsset();
+			foreach (string side in new[] { "back", "front", "side" })
+			{
+				anim.skeleton.defaultSkin.AddAttachment(0, "hat_" + side, new Attachment("hat_" + side, "bob_hat_" + side + "0001"));
+				for (int n = 1; n <= 24; n++) hats.hatSource.regionNames.Add("bob_hat_" + side + (n < 10 ? "000" : "00") + n);
+			}
+			return anim;
 		}
 
 		/// <summary>The orthographic "MainCamera" at (x, y, -10).</summary>

@@ -19,7 +19,6 @@
 // Free places for puzzles and enemies: floor 1 x 3..4.4, floor 2 x -8.3..-6.1 and 3.2..5.4,
 // floor 3 x -8.3..-5.6 and -1.4..0.6 (LevelEnemies adds stairs at 1.0..5.0 up to its floor 4, the
 // grates and the sensors).
-using Spine;
 using Spine.Unity;
 using UnityEngine;
 
@@ -207,19 +206,7 @@ namespace Example
 		static void LevelBob(float x, float floor)
 		{
 			GameObject bob = Build.Obj("BobHero", x, floor, null, "Player");
-			SkeletonAnimation anim = bob.AddComponent<SkeletonAnimation>();
-			anim.skeleton.slotNames.Add("hat");
-			ChangeSkeletonElements hats = bob.AddComponent<ChangeSkeletonElements>();
-			hats.hatSlot = "hat";
-			hats.hatBackName = "hat_back";
-			hats.hatFrontName = "hat_front";
-			hats.hatSideName = "hat_side";
-			hats.hatSource = new AtlasAsset();
-			foreach (string side in new[] { "back", "front", "side" })
-			{
-				anim.skeleton.defaultSkin.AddAttachment(0, "hat_" + side, new Attachment("hat_" + side, "bob_hat_" + side + "0001"));
-				for (int n = 1; n <= 24; n++) hats.hatSource.regionNames.Add("bob_hat_" + side + (n < 10 ? "000" : "00") + n);
-			}
+			Build.Bob(bob);
 			bob.AddComponent<MeshRenderer>().sortingLayerName = "hero";
 			bob.AddComponent<Rigidbody2D>();
 			Build.Box(bob, 0.5f, 1.2f).offset = new Vector2(0f, 0.6f);
