@@ -32,7 +32,9 @@ public class BlinkScript : MonoBehaviour {
 
 	}
 
+	// Outside the shadow the eyes are not shown at all; they show again when he hides again.
 	public void setAnim(bool animset) {
 		showAnim = animset;
+		gameObject.SetActive(animset);
 	}
 }

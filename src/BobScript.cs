@@ -280,6 +280,8 @@ public class BobScript : MonoBehaviour {
 			bobSprite.sortingOrder = 0;
 
 			GameObject.Find ("topBar").GetComponent <SoundsCollectionsScript>().playSound("bobBustedSound");
+			// Before the alert a catch ends in LevelFail, which reads the stashes found in this try.
+			GlobalGameSettings.SharedInstance.current_hidden_stash = collected_stash;
 		}else{
 			//время жизни анимации
 			if(isAnimation){
@@ -1042,12 +1044,14 @@ public class BobScript : MonoBehaviour {
 				isBusy = true;
 				
 				// While recording, the money object is kept but untagged, so a rewind can restore
-				// its "Money" tag. Outside recording it is destroyed.
+				// its "Money" tag. Outside recording it is untagged as well and destroyed: Destroy acts
+				// only at the end of the frame, and until then the trigger would find the stash again.
 				if(recOn){
 					writeEventForRewind(objectNearBob.name,objectNearBob.tag);
 					objectNearBob.tag = "Untagged";
 					removeObjectNearBob();
 				}else{
+					objectNearBob.tag = "Untagged";
 					Destroy(objectNearBob);
 					removeObjectNearBob();
 				}
@@ -1076,6 +1080,7 @@ public class BobScript : MonoBehaviour {
 					objectNearBob.tag = "Untagged";
 					removeObjectNearBob();
 				}else{
+					objectNearBob.tag = "Untagged";
 					Destroy(objectNearBob);
 					removeObjectNearBob();
 				}

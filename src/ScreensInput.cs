@@ -39,6 +39,10 @@ public class ScreensInput : MonoBehaviour {
 	}
 
 	void Start () {
+		// The action button is for mobile control only; Up does its work otherwise.
+		if (!GlobalGameSettings.SharedInstance.mobileControl) {
+			Destroy (GameObject.Find ("actionButton"));
+		}
 		guiCamera = GameObject.Find("MainCamera").GetComponent<Camera>();
 		bob = GameObject.Find("BobHero").GetComponent<BobScript>();
 		cross = GameObject.Find("Cross").GetComponent<CrossScript>();

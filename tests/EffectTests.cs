@@ -83,6 +83,12 @@ namespace Tests
 				Assert.Equal(0, S.gadgetSlots[0]);
 				Assert.Equal(10f, Play.Find("sidedoor1").transform.position.y);
 				Assert.False(p.Saw("[exception]"));
+
+				// Off the phone the level removes its action button, and a tap does not walk Bob.
+				p.Start();
+				p.Do("click menuPlayButton", "click levelBuildNumber1", "wait 1.2", "click floor1", "wait 2");
+				Assert.Null(Play.Find("actionButton"));
+				Assert.Equal(-7.2f, Bob.position.x, 2);
 			}
 		}
 
@@ -198,7 +204,7 @@ namespace Tests
 		{
 			using (Play p = France1(s => { }))
 			{
-				SkeletonAnimation eyes = Play.Find("bobEyes").GetComponent<SkeletonAnimation>();
+				SkeletonAnimation eyes = Bob.Find("bobEyes").GetComponent<SkeletonAnimation>();
 				p.Do("wait 8");
 				Assert.Null(eyes.AnimationName);
 				p.WalkTo(-3.6f);
@@ -217,6 +223,10 @@ namespace Tests
 				p.WalkTo(-2.4f);
 				p.Do("wait 8");
 				Assert.Equal(spot, eyes.transform.localPosition);
+				Assert.False(eyes.gameObject.activeInHierarchy);
+				p.WalkTo(-3.6f);
+				p.Do("wait 1");
+				Assert.True(eyes.gameObject.activeInHierarchy);
 			}
 		}
 	}

@@ -44,11 +44,17 @@ namespace Tests
 			Assert.True(done());
 		}
 
-		/// <summary>From the start door up the stair and the lift to floor 3, then up its stair at x.</summary>
-		static void Floor4(Play p, float stair)
+		/// <summary>From the start door up the stair and the lift to floor 3 (searching the stash on floor
+		/// 2 on the way when <paramref name="money3"/>), then up its stair at x.</summary>
+		static void Floor4(Play p, float stair, bool money3 = false)
 		{
 			p.WalkTo(0f);
 			p.Up().Do("wait 1");
+			if (money3)
+			{
+				p.WalkTo(2.5f);
+				p.Up().Do("wait 1.5");
+			}
 			p.WalkTo(6f);
 			p.Up().Do("wait 4.5");
 			p.WalkTo(stair);
@@ -70,7 +76,7 @@ namespace Tests
 			using (Play p = Level(2))
 			{
 				// The mummy sees Bob come up, gets angry, runs at him and grabs him.
-				Floor4(p, 4.6f);
+				Floor4(p, 4.6f, money3: true);
 				MummyScript mummy = Get<MummyScript>("Mummy");
 				Until(p, () => mummy.currentAction == "run");
 				Until(p, () => Play.Settings.gameover);
@@ -78,6 +84,8 @@ namespace Tests
 				Assert.True(p.Saw("[sound] Mummy: mummyAttack"));
 				p.Do("wait 2");
 				Assert.Equal("LevelFail", p.Scene);
+				// One of the level's two money stashes was found in this try.
+				Assert.True(p.Saw("[analytics] level_end level=2 won=False progress=0.25"));
 
 				// Played again: the robot warns and is kicked off, the scientist is knocked out.
 				p.Do("click restartButton", "wait 1.2");

@@ -1,5 +1,6 @@
 // Levels: the start (J12), walking, walls, idling and shadows (J13), stairs and lifts (J14), stashes
 // (J15), the target and the exit (J20), pause (J25), and the rules they rest on.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -115,13 +116,14 @@ namespace Tests
 				p.WalkTo(-5.4f);
 				p.Up();
 				Assert.NotNull(Play.Find("FlyMoney(Clone)"));
-				p.Do("wait 1.5");
+				// A second Up at once finds the searched stash gone.
+				p.Do("wait 0.5").Up().Do("wait 1.5");
 				Assert.Null(Play.Find("FlyMoney(Clone)"));
 				Assert.Equal(150, Play.Settings.levelMoney);
 				Assert.Equal(new[] { "digit0", "digit5", "digit1" }, new[] { Sprite("mdc1"), Sprite("mdc2"), Sprite("mdc3") });
 				p.WalkTo(2f);
-				p.Up().Do("wait 1.5");
-				Assert.True(p.Saw("[sound] topBar: bobMoney2Sound"));
+				p.Up().Do("wait 0.5").Up().Do("wait 1.5");
+				Assert.Equal(new[] { "[sound] topBar: bobMoney1Sound", "[sound] topBar: bobMoney2Sound" }, p.Printed.Where(l => l.Contains("topBar: bobMoney")));
 				Assert.Null(Play.Find("money2"));
 				Assert.Null(Play.Find("FlyMoney(Clone)"));
 				Assert.Equal(150, Play.Settings.levelMoney);

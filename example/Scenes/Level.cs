@@ -313,8 +313,7 @@ namespace Example
 			time.AddComponent<TimeCounterScript>().digits = Build.Sprites("digit", 0, 9);
 
 			LevelTap("pauseButton", 8.2f, 3.9f);
-			// The action button is on a phone's screen only (the keyboard has Up).
-			if (Application.isMobilePlatform) LevelTap("actionButton", 7.8f, -4.5f);
+			LevelTap("actionButton", 7.8f, -4.5f);
 		}
 
 		/// <summary>A tappable sprite in front of the level (z -1, so a tap finds it first).</summary>
