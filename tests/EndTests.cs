@@ -24,7 +24,7 @@ namespace Tests
 			return p.Do("wait 0.1");
 		}
 
-		/// <summary>The state a caught Bob leaves (ScreensInput), then LevelFail.</summary>
+		/// <summary>The state a caught Bob leaves (BobScript at the catch), then LevelFail.</summary>
 		static Play Fail(int level, int stash, int found)
 		{
 			Play p = new Play();
