@@ -51,8 +51,8 @@ public class AlarmCounterScript : MonoBehaviour {
             dots = GameObject.Find("dots").GetComponent<SpriteRenderer>();
         }
         else {
-            // dots is only looked up for the alert bar; on the warning bar it stays null, so the
-            // calls that set dots.color throw there.
+            // dots is only looked up for the alert bar; on the warning bar it stays null, so
+            // dots.color is only set for the alert bar.
             adc1 = GameObject.Find("wdc1").GetComponent<SpriteRenderer>();
             adc2 = GameObject.Find("wdc2").GetComponent<SpriteRenderer>();
             adc3 = GameObject.Find("wdc3").GetComponent<SpriteRenderer>();
@@ -200,7 +200,7 @@ public class AlarmCounterScript : MonoBehaviour {
         adc2.color = new Color(1, 1, 1, 1);
         adc3.color = new Color(1, 1, 1, 1);
         adc4.color = new Color(1, 1, 1, 1);
-        dots.color = new Color(1, 1, 1, 1);
+        if (isAlertBar) dots.color = new Color(1, 1, 1, 1);
 
         gameObject.GetComponent<AudioSource>().clip = clockTick;
         gameObject.GetComponent<AudioSource>().Play();
@@ -216,7 +216,7 @@ public class AlarmCounterScript : MonoBehaviour {
             adc2.color = new Color(1, 1, 1, 0);
             adc3.color = new Color(1, 1, 1, 0);
             adc4.color = new Color(1, 1, 1, 0);
-            dots.color = new Color(1, 1, 1, 0);
+            if (isAlertBar) dots.color = new Color(1, 1, 1, 0);
 
         gameObject.GetComponent<AudioSource>().Stop();
         digitsStatus = string.Empty;
@@ -231,7 +231,7 @@ public class AlarmCounterScript : MonoBehaviour {
         adc2.color = new Color(1, 1, 1, 0);
         adc3.color = new Color(1, 1, 1, 0);
         adc4.color = new Color(1, 1, 1, 0);
-        dots.color = new Color(1, 1, 1, 0);
+        if (isAlertBar) dots.color = new Color(1, 1, 1, 0);
 
         gameObject.GetComponent<AudioSource>().Stop();
         digitsStatus = string.Empty;        

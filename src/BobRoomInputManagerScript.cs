@@ -457,10 +457,10 @@ public class BobRoomInputManagerScript : MonoBehaviour {
                             Costumes.hangCostume(currentCostumeNumber);
                         }
                     } else {
-                            // The dialog opens only if coins would stay above zero after paying.
-                            // With 100 coins, a price of 100 is refused and a price of 99 is
-                            // offered.
-                            if (GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.franceSeasonCostumePrice[currentCostumeNumber-1] > 0) {
+                            // The dialog opens only if coins would not go below zero after paying.
+                            // With 100 coins, a price of 100 is offered and a price of 101 is
+                            // refused.
+                            if (GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.franceSeasonCostumePrice[currentCostumeNumber-1] >= 0) {
                                 confirmationShow = true;
                                 confirmCostumeDialog.SetActive(true);
                                 CostumeCanvas.SetActive(false);

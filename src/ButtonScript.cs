@@ -32,6 +32,8 @@ public class ButtonScript : MonoBehaviour {
 
 	public bool notClickable;
 	float grayCoef = .5f;
+	// True from a press on this button to the release, so the pressed sprite stays while held.
+	bool isPressed;
 
 	// Use this for initialization
 	void Start () {
@@ -185,6 +187,7 @@ public class ButtonScript : MonoBehaviour {
 			// pressed sprite.
 			if (HasInput () && hit.collider != null && hit.collider.name == buttonName.name) {
 				playClick ();
+				isPressed = true;
 
 					if (changeSprites) {
 
@@ -198,6 +201,7 @@ public class ButtonScript : MonoBehaviour {
 
 			// Any release, even off the button, restores the up sprite.
 			if (InputReleased ()) {
+				isPressed = false;
 
 					if (changeSprites) {
 
@@ -232,16 +236,17 @@ public class ButtonScript : MonoBehaviour {
 
 		}
 
-		buttonSprite.sprite = buttonUpSprite;
+		buttonSprite.sprite = isPressed ? buttonDownSprite : buttonUpSprite;
 
 	} 
 
 	/// <summary>
-	/// cs picks the alternate sprite pair; pressed picks down over up.
+	/// cs picks the alternate sprite pair; pressed, or a press held on this button, picks down
+	/// over up.
 	/// </summary>
 	public void changeSpritesManual(bool cs, bool pressed = false){
 		changeSprites = cs;
-		if (!pressed) {
+		if (!pressed && !isPressed) {
 			if (changeSprites) {
 
 				buttonSprite.sprite = buttonPutonUpSprite;

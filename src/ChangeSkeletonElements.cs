@@ -118,6 +118,9 @@ public class ChangeSkeletonElements : MonoBehaviour {
 		
 		runtimeSkin.AddAttachment(slotIndex, hatSideName, attachmentToModify);		 
 
+		// The slots still show the attachments they had; the setup pose puts the new hat on.
+		sk.SetSlotsToSetupPose();
+
 	}
 
 

@@ -154,8 +154,9 @@ public class DetectiveScript : MonoBehaviour {
             mSec += Time.deltaTime;
             mSec2 += Time.deltaTime;
             mSec3 += Time.deltaTime;
-            // mlSec drops by 1 every 0.05 s and by 10 every 0.1 s. It is set back to 99 on each
-            // whole second, when Sec also drops by one.
+            // mlSec drops by 1 every 0.05 s and by 8 every 0.1 s, 100 a second in all, so it
+            // reaches 0 as the second ends. It is set back to 99 on each whole second, when Sec
+            // also drops by one.
             if(mSec3>=0.05f)
             {
                 mSec3 = 0;
@@ -164,7 +165,7 @@ public class DetectiveScript : MonoBehaviour {
             if(mSec2>=0.1f)
             {
                 mSec2 = 0;
-                mlSec -= 10;
+                mlSec -= 8;
             }
             if (mSec >= 1)
             {
@@ -201,7 +202,8 @@ public class DetectiveScript : MonoBehaviour {
             }
         }
         //установить зону ударения
-        if (Mathf.Abs(bob.transform.position.x - transform.position.x) < 0.7f && sensor.bobHere && !body.isKinematic && Time.timeScale == 1 && !GlobalGameSettings.SharedInstance.gameover)
+        // Not while he is still hidden or counting down (hide, ready, prepareToFall).
+        if (Mathf.Abs(bob.transform.position.x - transform.position.x) < 0.7f && sensor.bobHere && !body.isKinematic && Time.timeScale == 1 && !GlobalGameSettings.SharedInstance.gameover && currentAction != "hide" && currentAction != "ready" && currentAction != "prepareToFall")
         {
             Debug.Log("Detective touched!");
             // stopWalk reverses direction. The lines below then replace it with the side the hero
@@ -370,16 +372,19 @@ public class DetectiveScript : MonoBehaviour {
     //запускаем ходьбу - после остановки
     void startWalk()
     {
-        // Leaving the stop releases the stair or lift he last used, so others may take it.
+        // Leaving the stop releases the stair or lift he last used, so others may take it. It is
+        // released once: a later walk does not free it again while someone else is in it.
         if (stairGoIn != null)
         {
             //симулируем что вышел на этаже - меняем состояние слайдера
             stairGoIn.setBusy(false);
+            stairGoIn = null;
         }
         if (liftGoIn != null)
         {
             //симулируем что вышел на этаже - меняем состояние слайдера
             liftGoIn.setBusy("none");
+            liftGoIn = null;
         }
         currentAction = "walk";
         enemyAnim.AnimationName = "anim _walk_side";//детектив идет вправо - при направлении влево flipX-true			

@@ -59,6 +59,7 @@ public class EnemyScript : MonoBehaviour {
 
     private string prevName;
     private string prevTag;
+    private Vector2 prevOffset;
 
     private GameObject box;
 
@@ -72,17 +73,18 @@ public class EnemyScript : MonoBehaviour {
         body = GetComponent<Rigidbody2D>();
         bob = GameObject.Find("BobHero").transform;
         skinNumber = 1;
-        // The starting name and tag are kept so resurrectEnemy can undo the renames and the
-        // Untagged tag set on knock-out.
+        // The starting name, tag and collider offset are kept so resurrectEnemy can undo the
+        // renames, the Untagged tag and the shifted collider set on knock-out.
         prevName = name;
         prevTag = tag;
+        prevOffset = GetComponent<BoxCollider2D>().offset;
     }
 
     void Update()
     {        
         // A speeded-up game clock halts the patrol and hides the alert every frame, except for a
-        // knocked-out guard.
-        if (Time.timeScale > 1f && currentAction != "kicked")
+        // guard that is being knocked out or already is.
+        if (Time.timeScale > 1f && currentAction != "kicked" && currentAction != "kicking" && currentAction != "shocked")
         {
             alertSprite.sortingLayerName = "Default";
             alertSprite.sortingOrder = -10;
@@ -506,9 +508,11 @@ public class EnemyScript : MonoBehaviour {
         {
             animationTimer = 1.5f;
         }
+        // The mask climbs at startWarning's step again, which covers what is left of its travel in
+        // the same share of the reaction time.
+        warningMaskSpeed = 0.48f / (animationTimer / Time.deltaTime);
         // Scales the reaction time by the remaining percentage, so resuming suspicion finishes
-        // when the mask reaches the top instead of starting over. warningMaskSpeed is left as set
-        // earlier.
+        // when the mask reaches the top instead of starting over.
         animationTimer = walkedDistance * animationTimer / 100f;
         isAnimation = true;
         GetComponent<AudioSource>().PlayOneShot(angrySound);
@@ -673,7 +677,7 @@ public class EnemyScript : MonoBehaviour {
         }
        
         isAnimation = true;
-        // The mask is hidden here and resurrectEnemy does not turn it back on.
+        // The mask is hidden here; resurrectEnemy turns it back on.
         warningMask.gameObject.SetActive(false);        
     }
 
@@ -700,6 +704,8 @@ public class EnemyScript : MonoBehaviour {
         resetAction();
         tag = prevTag;
         name = prevName;
+        GetComponent<BoxCollider2D>().offset = prevOffset;
+        warningMask.gameObject.SetActive(true);
         enemySprite.sortingLayerName = "objects";
         enemySprite.sortingOrder = 0;
         sleepSprite.sortingLayerName = "Default";

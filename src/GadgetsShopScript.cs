@@ -312,12 +312,14 @@ public class GadgetsShopScript : MonoBehaviour
 	void Update()
 	{
 
-		// The M key adds 5000 coins on every press, in every build.
+		// The M key adds 5000 coins on every press, in the editor only.
+#if UNITY_EDITOR
 		if(Input.GetKeyDown(KeyCode.M))
 		{
 			GlobalGameSettings.SharedInstance.totalMoney += 5000;
 			MoneyCounter.showScore(GlobalGameSettings.SharedInstance.totalMoney);
 		}
+#endif
 
 		//Get current Finger or Mouse position
 		mousePos = GetInputPosition();
@@ -339,9 +341,8 @@ public class GadgetsShopScript : MonoBehaviour
 
 			if(hit.collider.name == "buySlot")
 			{
-				// The check is strictly greater than zero, so a purchase needs more money than the
-				// price. For example, 500 coins cannot buy an item costing 500.
-				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[0] > 0)
+				// Money equal to the price is enough: 500 coins buy an item costing 500.
+				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[0] >= 0)
 				{
 					// The first bought slot becomes slot 2, because slot 1 is never -1 in the
 					// shown code. If both are already bought, money is still taken, since no guard
@@ -370,7 +371,7 @@ public class GadgetsShopScript : MonoBehaviour
 			{
 				// gadgetsPrice is offset by one: index 0 is the slot price, so gadget N costs
 				// gadgetsPrice[N].
-				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[1] > 0)
+				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[1] >= 0)
 				{
 					gadgetPriceText1.text = "";
 					GlobalGameSettings.SharedInstance.gadgets[0] = 1;
@@ -404,7 +405,7 @@ public class GadgetsShopScript : MonoBehaviour
 			}
 			if(hit.collider.name == "buyGadget2")
 			{
-				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[2] > 0)
+				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[2] >= 0)
 				{
 					gadgetPriceText2.text = "";
 					GlobalGameSettings.SharedInstance.gadgets[1] = 1;
@@ -436,7 +437,7 @@ public class GadgetsShopScript : MonoBehaviour
 			}
 			if(hit.collider.name == "buyGadget3")
 			{
-				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[3] > 0)
+				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[3] >= 0)
 				{
 					gadgetPriceText3.text = "";
 					GlobalGameSettings.SharedInstance.gadgets[2] = 1;
@@ -468,7 +469,7 @@ public class GadgetsShopScript : MonoBehaviour
 			}
 			if(hit.collider.name == "buyGadget4")
 			{
-				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[4] > 0)
+				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[4] >= 0)
 				{
 					gadgetPriceText4.text = "";
 					GlobalGameSettings.SharedInstance.gadgets[3] = 1;
@@ -500,7 +501,7 @@ public class GadgetsShopScript : MonoBehaviour
 			}
 			if(hit.collider.name == "buyGadget5")
 			{
-				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[5] > 0)
+				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[5] >= 0)
 				{
 					gadgetPriceText5.text = "";
 					GlobalGameSettings.SharedInstance.gadgets[4] = 1;
@@ -521,7 +522,7 @@ public class GadgetsShopScript : MonoBehaviour
 			}
 			if(hit.collider.name == "buyGadget6")
 			{
-				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[6] > 0)
+				if(GlobalGameSettings.SharedInstance.totalMoney - GlobalGameSettings.SharedInstance.gadgetsPrice[6] >= 0)
 				{
 					gadgetPriceText6.text = "";
 					GlobalGameSettings.SharedInstance.gadgets[5] = 1;
@@ -549,6 +550,7 @@ public class GadgetsShopScript : MonoBehaviour
 				gadgetNumberRemove = GlobalGameSettings.SharedInstance.gadgetSlots[0];
 				removeSlot(gadgetNumberRemove);
 				GlobalGameSettings.SharedInstance.gadgets[gadgetNumberRemove-1] = 1;
+				gadgetSlotRemove1.GetComponent<ButtonScript>().playClick();
 			}
 			if(hit.collider.name == "gadgetSlotRemove2")
 			{

@@ -21,6 +21,7 @@ public class LevelAlertScript : MonoBehaviour {
 	private Transform gratesContainer;
 	private float deltaDoor = 0.7f;
 	private float openSpeed = 0.025f;
+	private Vector3 closedPosition;
 
 	// Use this for initialization
 	void Start () {
@@ -41,6 +42,7 @@ public class LevelAlertScript : MonoBehaviour {
 		progressStartPos = progress.position;
 
 		doorStatus = "closed";
+		closedPosition = transform.position;
 
 	}
 	
@@ -97,6 +99,8 @@ public class LevelAlertScript : MonoBehaviour {
 
 			if (deltaDoor <= 0.0f) {
 				doorStatus = "closed";
+				// The last step can pass the spot where the door started; it is put back there.
+				transform.position = closedPosition;
 				// deltaDoor must be back at 0.7 before the next "opening", which counts it down
 				// from there.
 				deltaDoor = 0.7f;
@@ -117,9 +121,9 @@ public class LevelAlertScript : MonoBehaviour {
 
 	public void resetDoor(){
 
-		// Set before switching to "closing" so the slide back covers the full 0.7 even if opening
-		// was cut short.
-		deltaDoor = 0.7f;
+		// Set before switching to "closing" so the slide back covers what the door has opened:
+		// 0.7 less what is left of its opening, nothing more once it is closed.
+		deltaDoor = 0.7f - deltaDoor;
 		doorStatus = "closing";
 		
 		foreach (Transform grate in gratesContainer) {

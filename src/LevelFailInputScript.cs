@@ -71,7 +71,7 @@ public class LevelFailInputScript : MonoBehaviour {
 		inputPos = guiCamera.ScreenToWorldPoint(mousePos);
 		inputPos.z = 0;
 
-		hit = Physics2D.Raycast(inputPos, new Vector2(0, 0), 1.5f, -1);
+		hit = Physics2D.Raycast(inputPos, new Vector2(0, 0), 1.5f, mask);
 		
 		if(HasInput())
         {

@@ -60,6 +60,7 @@ public class MainMenuInputManager : MonoBehaviour
                 if (dependencyStatus == Firebase.DependencyStatus.Available)
                 {
                     InitializeFirebase();
+                    loadPricesFromDatabase();
                 }
                 else
                 {
@@ -88,8 +89,10 @@ public class MainMenuInputManager : MonoBehaviour
 
 
 
-        // Price loading does not wait for InitializeFirebase to run.
-        loadPricesFromDatabase();
+        // Prices are loaded here when Firebase is usable at once; otherwise the async fix loads
+        // them once it has made Firebase usable.
+        if (dependencyStatus == Firebase.DependencyStatus.Available)
+            loadPricesFromDatabase();
 
 
         // Screens 1024 pixels or taller are flagged as high resolution, for example 1080 high
@@ -104,7 +107,7 @@ public class MainMenuInputManager : MonoBehaviour
         inputPos.z = 0f;
 
         // You need to actually hit this object
-        hit = Physics2D.Raycast(inputPos, new Vector2(0, 0), 1.5f, -1);
+        hit = Physics2D.Raycast(inputPos, new Vector2(0, 0), 1.5f, mask);
 
         if (startShowComix == true)
         {
@@ -136,8 +139,9 @@ public class MainMenuInputManager : MonoBehaviour
         }
 
         // This check comes before the button checks, so a click after the comic has fully shown
-        // leaves the scene even if it also lands on a collider.
-        if (HasInput() && showComix == true)
+        // leaves the scene even if it also lands on a collider. The skip button is removed when
+        // the load is asked for, so later clicks while the scene loads do nothing.
+        if (HasInput() && showComix == true && GameObject.Find("skipButton") != null)
         {
             // levels[0] == 0 means the first level has not been played yet, so the player goes to
             // the training level instead of the map.

@@ -35,11 +35,12 @@ public class MapInputManagerScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Once progress clearing has finished, the banner is hidden and this same scene reloads.
-		// The check repeats every frame until the reload replaces this object.
+		// Once progress clearing has finished, the banner is hidden and this same scene reloads,
+		// once: the flag is cleared as the reload is asked for.
 		if (GlobalGameSettings.SharedInstance.clearIsComplete) {
 			GlobalGameSettings.SharedInstance.HideBanner();
 			Application.LoadLevelAsync(Application.loadedLevelName);
+			GlobalGameSettings.SharedInstance.clearIsComplete = false;
 		}
 		mousePos= GetInputPosition();
 		// The screen point is mapped into world space and z is zeroed so the 2D raycast starts on

@@ -102,10 +102,14 @@ public class MoneyCounterScript : MonoBehaviour {
 		d = score - (f*100000+ e*10000 +a*1000+b*100+c*10);		
 		// dim becomes true at the first non-zero digit. After that every lower digit is shown,
 		// zeros included, so only leading zeros are hidden. The ones digit always stays visible.
+		mdc1.color = new Color(1f,1f,1f,1f);
 		if (f == 0) {
 			mdc6.color = new Color(1f,1f,1f,0f);
 		}
 		else {
+			if (isTotalMoneyCounter) {
+				this.transform.localPosition = new Vector3(this.transform.localPosition.x + deltaCenterX,this.transform.localPosition.y,10);
+			}
 			mdc6.color = new Color(1f,1f,1f,1f);
 			dim = true;
 		}

@@ -309,8 +309,8 @@ public class MummyScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Walking into a known wall is refused at once: the mummy goes back to idle and waits out
-    /// another idle period.
+    /// Walking into a known wall is refused at once: the mummy turns away from it, goes back to
+    /// idle and waits out another idle period.
     /// </summary>
     void startWalk ()
     {
@@ -327,6 +327,7 @@ public class MummyScript : MonoBehaviour {
 
             if (wallLeft)
             {
+                direction = "right";
                 GetComponent<AudioSource>().Stop();
                 currentAction = "stay";
                 enemyAnim.AnimationName = "anim_idle1";
@@ -339,6 +340,7 @@ public class MummyScript : MonoBehaviour {
 
             if (wallRight)
             {
+                direction = "left";
                 GetComponent<AudioSource>().Stop();
                 currentAction = "stay";
                 enemyAnim.AnimationName = "anim_idle1";

@@ -146,8 +146,9 @@ public class RobotScript : MonoBehaviour
         }
         
 
-        // Unlike the mummy, a kick works at any distance while the hero is inside the sensor.
-        if (currentAction != "kicked" && sensor.bobHere &&  bob.GetComponent<BobScript>().bobKick)
+        // Unlike the mummy, a kick works at any distance while the hero is inside the sensor. A
+        // switched-off robot stays off.
+        if (currentAction != "kicked" && currentAction != "off" && sensor.bobHere &&  bob.GetComponent<BobScript>().bobKick)
             kickOff();   
         
         //warning backFromYellow    

@@ -10,8 +10,9 @@ namespace Spine
 {
 	/// <summary>
 	/// The skeleton of one animated object: the skin it wears, whether it is mirrored (FlipX and
-	/// flipX are the same value), its slot names and the default skin that holds the attachments
-	/// every skin shares. slotNames and defaultSkin are filled by the scene builder.
+	/// flipX are the same value), its slot names, the default skin that holds the attachments
+	/// every skin shares, the attachment each slot shows and the name it shows in the setup pose.
+	/// slotNames, defaultSkin and setupAttachmentNames are filled by the scene builder.
 	/// </summary>
 	public class Skeleton
 	{
@@ -19,6 +20,8 @@ namespace Spine
 		public bool flipX;
 		public List<string> slotNames = new List<string>();
 		public Skin defaultSkin = new Skin("default");
+		public Dictionary<int, Attachment> slotAttachments = new Dictionary<int, Attachment>();
+		public Dictionary<int, string> setupAttachmentNames = new Dictionary<int, string>();
 
 		public bool FlipX
 		{
@@ -37,9 +40,23 @@ namespace Spine
 		}
 
 		/// <summary>
+		/// Each slot shows its setup-pose attachment again, as the skin holds it now (else the
+		/// default skin).
+		/// </summary>
+		public void SetSlotsToSetupPose()
+		{
+			foreach (KeyValuePair<int, string> slot in setupAttachmentNames)
+			{
+				Attachment attachment = skin != null ? skin.GetAttachment(slot.Key, slot.Value) : null;
+				slotAttachments[slot.Key] = attachment ?? defaultSkin.GetAttachment(slot.Key, slot.Value);
+			}
+		}
+
+		/// <summary>
 		/// Gives this skeleton its own copy of its skin (same name), holding the default skin's
-		/// attachments when includeDefaultSkin and then the current skin's, and wears it. The
-		/// attachments themselves stay shared (the callers pass unshareAttachments false).
+		/// attachments when includeDefaultSkin and then the current skin's, and wears it; given an
+		/// animation state, the slots show the copy's setup pose. The attachments themselves stay
+		/// shared (the callers pass unshareAttachments false).
 		/// </summary>
 		public Skin UnshareSkin(bool includeDefaultSkin, bool unshareAttachments, AnimationState state)
 		{
@@ -53,6 +70,10 @@ namespace Spine
 				runtimeSkin.AddAttachments(skin);
 			}
 			skin = runtimeSkin;
+			if (state != null)
+			{
+				SetSlotsToSetupPose();
+			}
 			return runtimeSkin;
 		}
 	}

@@ -143,7 +143,7 @@ namespace Tests
 					Assert.Equal(effects.ContainsKey(n) ? new[] { effects[n] } : new string[0], flags.Where(f => (bool)f.GetValue(S)).Select(f => f.Name));
 				}
 				BobScript.changeHat(7);
-				Assert.Equal("bob_hat_side0007", Play.Find("BobHero").GetComponent<SkeletonAnimation>().skeleton.skin.GetAttachment(0, "hat_side").regionName);
+				Assert.Equal("bob_hat_side0007", Play.Find("BobHero").GetComponent<SkeletonAnimation>().skeleton.slotAttachments[0].regionName);
 			}
 		}
 

@@ -48,9 +48,13 @@ namespace Tests
 				p.Do("click removeGadget1");
 				Assert.Equal(0, S.gadgetSlots[0]);
 				Assert.Equal(1, S.gadgets[0]);
-				p.Do("click equipGadget1", "key M", "click buySlot");
+				// M adds no coins outside the editor.
+				p.Do("click equipGadget1", "key M");
+				Assert.Equal(1400, S.totalMoney);
+				S.totalMoney = 5400;
+				p.Do("click buySlot");
 				Assert.Equal(new[] { 1, 0, 0 }, S.gadgetSlots);
-				Assert.Equal(4900, S.totalMoney);
+				Assert.Equal(3900, S.totalMoney);
 				Assert.Equal("gadget1", Sprite("tableGadget1"));
 				p.Do("click gadgetSlotRemove1");
 				Assert.Equal(new[] { 0, 0, 0 }, S.gadgetSlots);
@@ -98,19 +102,22 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AnExactBalanceBuysATrophySlotButNotAGadgetOrACostume()
+		public void AnExactBalanceBuysATrophySlotAGadgetAndACostume()
 		{
 			using (Play p = Room(600, s => s.firstOpenGadget[0] = 1))
 			{
 				p.Do("click getGadget");
 				Assert.Equal("buyGadget1", Sprite("buyGadget1"));
 				p.Do("click buyGadget1");
-				Assert.Equal(0, S.gadgetSlots[0]);
-				Assert.Equal(600, S.totalMoney);
+				Assert.Equal(1, S.gadgetSlots[0]);
+				Assert.Equal(0, S.totalMoney);
 
 				S.totalMoney = S.franceSeasonCostumePrice[1];
 				p.Do("click changeCostume", "click costumeButton2");
-				Assert.Null(Play.Find("confirmCostumeDialog"));
+				Assert.NotNull(Play.Find("confirmCostumeDialog"));
+				p.Do("click confirmButton");
+				Assert.Equal(1, S.franceCostumes[1]);
+				Assert.Equal(0, S.totalMoney);
 
 				S.totalMoney = S.trophySlotPrice2;
 				p.Do("click manageTrophiesButton", "click buyTrophySlot2");
@@ -218,9 +225,9 @@ namespace Tests
 		[Fact]
 		public void BackToTheMapSavesTheRoom()
 		{
-			using (Play p = Room(1000, s => s.firstOpenGadget[0] = 1))
+			using (Play p = Room(6000, s => s.firstOpenGadget[0] = 1))
 			{
-				p.Do("click getGadget", "key M", "click buyGadget1", "click roomBackButton", "wait 0.1");
+				p.Do("click getGadget", "click buyGadget1", "click roomBackButton", "wait 0.1");
 				Assert.Equal("LevelMap", p.Scene);
 				p.Start();
 				Assert.Equal(5400, S.totalMoney);

@@ -84,11 +84,13 @@ namespace Example
 		}
 
 		/// <summary>Bob's skeleton on the object, dressed by ChangeSkeletonElements: a hat slot "hat"
-		/// whose three attachments take the regions bob_hat_{back,front,side}0001..0024.</summary>
+		/// (showing hat_side in the setup pose) whose three attachments take the regions
+		/// bob_hat_{back,front,side}0001..0024.</summary>
 		public static SkeletonAnimation Bob(GameObject o)
 		{
 			SkeletonAnimation anim = o.AddComponent<SkeletonAnimation>();
 			anim.skeleton.slotNames.Add("hat");
+			anim.skeleton.setupAttachmentNames[0] = "hat_side";
 			ChangeSkeletonElements hats = o.AddComponent<ChangeSkeletonElements>();
 			hats.hatSlot = "hat";
 			hats.hatBackName = "hat_back";
