@@ -16,6 +16,7 @@ class Program
 			url = server.Url;
 		}
 		string seed = Environment.GetEnvironmentVariable("BOB_SEED");
+		UnityEngine.Debug.isDebugBuild = Environment.GetEnvironmentVariable("BOB_DEBUG_BUILD") == "1";
 		Host.Start(prefs, url, Environment.GetEnvironmentVariable("BOB_MOBILE") == "1", seed == null ? 1 : int.Parse(seed));
 		string line;
 		while ((line = Console.ReadLine()) != null && Host.Execute(line)) { }

@@ -312,14 +312,12 @@ public class GadgetsShopScript : MonoBehaviour
 	void Update()
 	{
 
-		// The M key adds 5000 coins on every press, in the editor only.
-#if UNITY_EDITOR
-		if(Input.GetKeyDown(KeyCode.M))
+		// The M key adds 5000 coins on every press, in the editor and development builds only.
+		if(Debug.isDebugBuild && Input.GetKeyDown(KeyCode.M))
 		{
 			GlobalGameSettings.SharedInstance.totalMoney += 5000;
 			MoneyCounter.showScore(GlobalGameSettings.SharedInstance.totalMoney);
 		}
-#endif
 
 		//Get current Finger or Mouse position
 		mousePos = GetInputPosition();

@@ -263,6 +263,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
+		/// <summary>True in a development build; false (the default) runs as a release build.</summary>
+		public static bool isDebugBuild;
 		public static void Log(object message) { Engine.Print(message == null ? "Null" : message.ToString()); }
 		public static void LogError(object message) { Engine.Print("[error] " + message); }
 	}

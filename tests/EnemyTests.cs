@@ -291,6 +291,16 @@ namespace Tests
 				Assert.Equal("Alerts", Play.Find("alertDoor").tag);
 				Assert.Equal(grateOpen, grate.position.y, 2);
 				Assert.Equal(1f, Time.timeScale);
+
+				// A second alert: Bob rides the lift down as the detective drops in. Starting to walk,
+				// he frees no stair or lift of his last run, so the lift stays Bob's.
+				p.Do("press UpArrow", "wait 2.2", "release UpArrow");
+				Assert.Equal("ready", detective.currentAction);
+				p.WalkTo(6f);
+				p.Do("wait 2");
+				p.Up();
+				Until(p, () => detective.currentAction == "walk");
+				Assert.Equal("bob", Get<ElevatorScript>("liftC3").someOneInLift);
 				Assert.False(p.Saw("[exception]"));
 			}
 		}

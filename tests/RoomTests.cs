@@ -48,13 +48,15 @@ namespace Tests
 				p.Do("click removeGadget1");
 				Assert.Equal(0, S.gadgetSlots[0]);
 				Assert.Equal(1, S.gadgets[0]);
-				// M adds no coins outside the editor.
+				// M adds 5000 coins in a development build only.
 				p.Do("click equipGadget1", "key M");
 				Assert.Equal(1400, S.totalMoney);
-				S.totalMoney = 5400;
+				Debug.isDebugBuild = true;
+				p.Do("key M");
+				Debug.isDebugBuild = false;
 				p.Do("click buySlot");
 				Assert.Equal(new[] { 1, 0, 0 }, S.gadgetSlots);
-				Assert.Equal(3900, S.totalMoney);
+				Assert.Equal(4900, S.totalMoney);
 				Assert.Equal("gadget1", Sprite("tableGadget1"));
 				p.Do("click gadgetSlotRemove1");
 				Assert.Equal(new[] { 0, 0, 0 }, S.gadgetSlots);
