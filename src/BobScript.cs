@@ -244,8 +244,8 @@ public class BobScript : MonoBehaviour {
 		// Scales the rewind sprite to fill the camera view. The sprite is 100 pixels per unit, so
 		// the scale is world size over pixels/100. For example, 10 world units across 1000 px
 		// gives 10 / 10 = 1.
-		float scaleRatioY = (  tSizeY / ((float)targetSize.y / 100f) );
-		float scaleRatioX = (  tSizeX / ((float)targetSize.x / 100f) );
+		float scaleRatioY = (  tSizeY / (targetSize.y / 100f) );
+		float scaleRatioX = (  tSizeX / (targetSize.x / 100f) );
 		RewindScreen.transform.localScale = new Vector3(scaleRatioX,scaleRatioY,1);
 		
 		
@@ -792,8 +792,7 @@ public class BobScript : MonoBehaviour {
 					TipsMachine.HideTip();
 				}
 				
-				string stairName = objectNearBob.GetComponent <StairsScript>().exitStair.name;
-				stairNameGoIn = stairName;
+				stairNameGoIn = objectNearBob.GetComponent <StairsScript>().exitStair.name;
 				bobInShadow = false;
 				body.simulated = true;
 				stairGoIn.setBusy(true);

@@ -598,7 +598,7 @@ public class DetectiveScript : MonoBehaviour {
     {
         // The doors are closed on the detective's behalf before the 0.6 s wait that precedes the
         // ride.
-        liftGoIn.gameObject.GetComponent<ElevatorScript>().CloseDoors("detective");
+        liftGoIn.CloseDoors("detective");
         currentAction = "readyToElevate";
         enemyAnim.AnimationName = "anim _idle";
         timerWaitForLiftDoors = 0.6f;

@@ -22,7 +22,7 @@ public class EnemiesSensorScript : MonoBehaviour {
 	void Update () {
 	    // Runs once per shock: bobShocker is cleared after sending the distance, and is ignored
 	    // while a guard walks through.
-	    if(bobHere && bob.GetComponent<BobScript>().bobShocker && !enemyWalkingHere){
+	    if(bobHere && bob.bobShocker && !enemyWalkingHere){
 		   if((bobHero.position.x < transform.position.x && bob.getDirection() == "right") || (bobHero.position.x > transform.position.x && bob.getDirection() == "left")){
 		       // Facing away from this sensor's centre gives distance to the far edge, e.g. offset
 		       // 1 plus half width 2 gives 3; facing toward it gives 2 minus 1 = 1.

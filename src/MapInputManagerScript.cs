@@ -21,8 +21,7 @@ public class MapInputManagerScript : MonoBehaviour {
 		// previous visit does not trigger an immediate reload in Update.
 		GlobalGameSettings.SharedInstance.currentGameScene = "map";
 		GlobalGameSettings.SharedInstance.clearIsComplete = false;
-		GameObject objCamera = GameObject.Find("MainCamera");
-		guiCamera = objCamera.GetComponent<Camera>();
+		guiCamera = GameObject.Find("MainCamera").GetComponent<Camera>();
 		LoadingText = GameObject.Find("LoadingText").GetComponent<Text>();
 		clearProgressConfirm = GameObject.Find("clearProgressConfirm").transform;
 		// With no progress on the first level, the secret room button is moved off screen to y =

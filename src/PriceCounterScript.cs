@@ -93,11 +93,11 @@ public class PriceCounterScript : MonoBehaviour {
 		bool dim = false;		
 		this.transform.localPosition = startPos;
 		int d,c,b,a,e;		
-		int f = (int)(score / 100000);				
-		e = (int)((score - f*100000) / 10000);		
-		a = (int)((score - (f*100000+e*10000)) / 1000);		
-		b = (int)((score - (f*100000+e*10000+a*1000)) / 100);		
-		c = (int)((score - (f*100000+e*10000+a*1000+b*100)) / 10);	
+		int f = score / 100000;				
+		e = (score - f*100000) / 10000;		
+		a = (score - (f*100000+e*10000)) / 1000;		
+		b = (score - (f*100000+e*10000+a*1000)) / 100;		
+		c = (score - (f*100000+e*10000+a*1000+b*100)) / 10;	
 		d = score - (f*100000+ e*10000 +a*1000+b*100+c*10);		
 		if (f == 0) {
 			mdc6.color = new Color(1f,1f,1f,0f);
