@@ -19,10 +19,10 @@ public class BobRoomInputManagerScript : MonoBehaviour {
 
     public string[] costumeDescText;
 
-    private Text priceText1;
-    private Text priceText2;
-    private Text priceText3;
-    private Text priceText4;
+    private Text costumeText1;
+    private Text costumeText2;
+    private Text costumeText3;
+    private Text costumeText4;
 
     private Text costumePriceText1;
     private Text costumePriceText2;
@@ -137,10 +137,10 @@ public class BobRoomInputManagerScript : MonoBehaviour {
 
         confirmPrice = GameObject.Find("costumeConfirmPrice").GetComponent<Text>();
 
-        priceText1 = GameObject.Find("costumeText1").GetComponent<Text>();
-        priceText2 = GameObject.Find("costumeText2").GetComponent<Text>();
-        priceText3 = GameObject.Find("costumeText3").GetComponent<Text>();
-        priceText4 = GameObject.Find("costumeText4").GetComponent<Text>();
+        costumeText1 = GameObject.Find("costumeText1").GetComponent<Text>();
+        costumeText2 = GameObject.Find("costumeText2").GetComponent<Text>();
+        costumeText3 = GameObject.Find("costumeText3").GetComponent<Text>();
+        costumeText4 = GameObject.Find("costumeText4").GetComponent<Text>();
 
         costumePriceText1 = GameObject.Find("costumePriceText1").GetComponent<Text>();
         costumePriceText2 = GameObject.Find("costumePriceText2").GetComponent<Text>();
@@ -500,7 +500,7 @@ public class BobRoomInputManagerScript : MonoBehaviour {
         // A value of 1 in franceFirstCostumes makes the slot show that costume. Any other value
         // blanks the slot, renames it "empty", untags it and hides it.
         if (GlobalGameSettings.SharedInstance.franceFirstCostumes[currentPosInCostumeList-1] == 1) {
-            priceText1.text = costumeDescText [currentPosInCostumeList-1];
+            costumeText1.text = costumeDescText [currentPosInCostumeList-1];
             // The name is rewritten so the click handler in Update can map it back to a costume
             // number.
             costumeButton1.name = "costumeButton" + currentPosInCostumeList;
@@ -514,7 +514,7 @@ public class BobRoomInputManagerScript : MonoBehaviour {
             costumeButton1.tag = "Robot";
             costumeButton1.SetActive(true);
         } else {
-            priceText1.text = "";
+            costumeText1.text = "";
             costumeButton1.name = "empty";
             costumeButton1.SetActive(false);
             costumeButton1.tag = "Untagged";
@@ -522,7 +522,7 @@ public class BobRoomInputManagerScript : MonoBehaviour {
         }
 
         if (GlobalGameSettings.SharedInstance.franceFirstCostumes[currentPosInCostumeList] == 1) {
-            priceText2.text = costumeDescText[currentPosInCostumeList];
+            costumeText2.text = costumeDescText[currentPosInCostumeList];
             costumeButton2.name = "costumeButton" + (currentPosInCostumeList +1);
             costumeButton2.GetComponent<ButtonScript>().costumeNumber = currentPosInCostumeList +1;
             if (GlobalGameSettings.SharedInstance.franceCostumes[currentPosInCostumeList] == 0) {
@@ -533,7 +533,7 @@ public class BobRoomInputManagerScript : MonoBehaviour {
             costumeButton2.tag = "Robot";
             costumeButton2.SetActive(true);
         } else {
-            priceText2.text = "";
+            costumeText2.text = "";
             costumeButton2.name = "empty";
             costumeButton2.SetActive(false);
             costumeButton2.tag = "Untagged";
@@ -542,7 +542,7 @@ public class BobRoomInputManagerScript : MonoBehaviour {
 
 
         if (GlobalGameSettings.SharedInstance.franceFirstCostumes[currentPosInCostumeList+1] == 1) {
-            priceText3.text = costumeDescText[currentPosInCostumeList+1];
+            costumeText3.text = costumeDescText[currentPosInCostumeList+1];
             costumeButton3.name = "costumeButton" + (currentPosInCostumeList+2);
             costumeButton3.GetComponent<ButtonScript>().costumeNumber = currentPosInCostumeList+2;
             if (GlobalGameSettings.SharedInstance.franceCostumes[currentPosInCostumeList+1] == 0) {
@@ -553,7 +553,7 @@ public class BobRoomInputManagerScript : MonoBehaviour {
             costumeButton3.tag = "Robot";
             costumeButton3.SetActive(true);
         } else {
-            priceText3.text = "";
+            costumeText3.text = "";
             costumeButton3.name = "empty";
             costumeButton3.SetActive(false);
             costumeButton3.tag = "Untagged";
@@ -561,7 +561,7 @@ public class BobRoomInputManagerScript : MonoBehaviour {
         }
 
         if (GlobalGameSettings.SharedInstance.franceFirstCostumes[currentPosInCostumeList+2] == 1) {
-            priceText4.text = costumeDescText[currentPosInCostumeList+2];
+            costumeText4.text = costumeDescText[currentPosInCostumeList+2];
             costumeButton4.name = "costumeButton" + (currentPosInCostumeList+3);
             costumeButton4.GetComponent<ButtonScript>().costumeNumber = currentPosInCostumeList+3;
             if (GlobalGameSettings.SharedInstance.franceCostumes[currentPosInCostumeList+2] == 0) {
@@ -572,7 +572,7 @@ public class BobRoomInputManagerScript : MonoBehaviour {
             costumeButton4.tag = "Robot";
             costumeButton4.SetActive(true);
         } else {
-            priceText4.text = "";
+            costumeText4.text = "";
             costumeButton4.name = "empty";
             costumeButton4.SetActive(false);
             costumeButton4.tag = "Untagged";

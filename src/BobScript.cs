@@ -1888,13 +1888,13 @@ public class BobScript : MonoBehaviour {
 		}
 	}
 	
-	public void changeSkin(int num)
+	public void changeSkin(int costumeNumber)
 	{		
 		
 		//Firebase event
 		string eventName = "item_used";
 		var eventParameters = new Dictionary<string, object>();
-		string costume_name = "costume"+num;
+		string costume_name = "costume"+costumeNumber;
 		eventParameters.Add("item_name", costume_name);
 		eventParameters.Add("item_type", "costume");
 		eventParameters.Add("item_level", GlobalGameSettings.SharedInstance.currentLevelNumber);
@@ -1907,9 +1907,9 @@ public class BobScript : MonoBehaviour {
 		new Parameter("item_level", (long)GlobalGameSettings.SharedInstance.currentLevelNumber) });
 		
 		
-		// A skin is chosen by the name "skin" + num. The checks below go by the skin name the
-		// skeleton reports after SetSkin.
-		playerAnim.skeleton.SetSkin("skin"+num);
+		// A skin is chosen by the name "skin" + costumeNumber. The checks below go by the skin name
+		// the skeleton reports after SetSkin.
+		playerAnim.skeleton.SetSkin("skin"+costumeNumber);
 		
 		//обнуление всех эффектов суитов
 		clearAllEffects();

@@ -94,9 +94,9 @@ public class ElevatorScript : MonoBehaviour {
 		}
 	}
 	
-	public void CloseDoors(string str){
+	public void CloseDoors(string whoCloses){
 		// Only the rider, a "none" caller, or "detective" on an empty lift may close the doors.
-		if((str == someOneInLift || str == "none") || (someOneInLift == "none" && str == "detective")){
+		if((whoCloses == someOneInLift || whoCloses == "none") || (someOneInLift == "none" && whoCloses == "detective")){
 			if(doorStatus == "opened" || doorStatus == "opening"){
 				doorStatus = "closing";
 				doorsDelta = 0.35f;
