@@ -47,10 +47,10 @@ public class FlyMoneyScript : MonoBehaviour {
 		       
 		       rastX = Mathf.Abs(endPoint.x - transform.position.x);
 			   rastY = Mathf.Abs(endPoint.y - transform.position.y);
-			   // Step is 2.5% of the distance, so the flight takes about 40 steps, matching
-			   // flySpeed 0.025 on deltaColor.
-			   deltaX = rastX*0.025f;
-			   deltaY = rastY*0.025f;
+			   // Step is flySpeed (2.5%) of the distance, so the flight takes about 40 steps, as
+			   // deltaColor does.
+			   deltaX = rastX*flySpeed;
+			   deltaY = rastY*flySpeed;
 		       if(endPoint.x < transform.position.x){
 		           deltaX *= -1;
 		       }

@@ -37,15 +37,15 @@ namespace Example
 			LevelStairs(top, "stairW3", 1.4f, Floor3, "stairW4", -4.9f, Floor4, "Stairs");
 
 			// Sight: a sensor per floor, floor 4 a sensor per part.
-			LevelSensor(level, "sensor1", -8.4f, 8.4f, Floor1);
-			LevelSensor(level, "sensor2", -8.4f, 8.4f, Floor2);
-			LevelSensor(level, "sensor3", -8.4f, 8.4f, Floor3);
-			EnemiesSensorScript west = LevelSensor(top, "sensor4w", -8.4f, -4.4f, Floor4);
+			LevelSensor(level, "sensor1", LevelLeft, LevelRight, Floor1);
+			LevelSensor(level, "sensor2", LevelLeft, LevelRight, Floor2);
+			LevelSensor(level, "sensor3", LevelLeft, LevelRight, Floor3);
+			EnemiesSensorScript west = LevelSensor(top, "sensor4w", LevelLeft, -4.4f, Floor4);
 			EnemiesSensorScript stun = LevelSensor(top, "sensor4s", -4.4f, -2.7f, Floor4);
 			LevelSensor(top, "sensor4x", -2.7f, -1.9f, Floor4);
 			EnemiesSensorScript kick = LevelSensor(top, "sensor4g", -1.9f, 0.4f, Floor4);
 			LevelSensor(top, "sensor4c", 0.4f, 4.6f, Floor4);
-			EnemiesSensorScript east = LevelSensor(top, "sensor4e", 4.6f, 8.4f, Floor4);
+			EnemiesSensorScript east = LevelSensor(top, "sensor4e", 4.6f, LevelRight, Floor4);
 
 			// The scientist comes before the robot: a kick goes to him first when both could take it.
 			LevelScientist(top, "scientist1", -5.6f);
