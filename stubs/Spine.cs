@@ -205,30 +205,30 @@ namespace Spine.Unity
 	// Field attributes that pick Spine names in the editor; they have no effect here.
 
 	[AttributeUsage(AttributeTargets.Field)]
-	public class SpineEventAttribute : Attribute
+	public class SpineEvent : Attribute
 	{
-		public SpineEventAttribute(string prefix, string source)
+		public SpineEvent(string startsWith, string dataField)
 		{
 		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
-	public class SpineAtlasRegionAttribute : Attribute
+	public class SpineAtlasRegion : Attribute
 	{
-		public SpineAtlasRegionAttribute(string atlasField)
+		public SpineAtlasRegion(string atlasAssetField)
 		{
 		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
-	public class SpineSlotAttribute : Attribute
+	public class SpineSlot : Attribute
 	{
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
-	public class SpineAttachmentAttribute : Attribute
+	public class SpineAttachment : Attribute
 	{
-		public SpineAttachmentAttribute(bool option1, bool option2)
+		public SpineAttachment(bool currentSkinOnly, bool returnAttachmentPath)
 		{
 		}
 	}
@@ -244,7 +244,7 @@ namespace Spine.Unity.Modules.AttachmentTools
 		/// <summary>
 		/// A new attachment with the same name and region (the flag callers pass changes nothing here).
 		/// </summary>
-		public static Attachment GetClone(this Attachment attachment, bool option)
+		public static Attachment GetClone(this Attachment attachment, bool cloneMeshesAsLinked)
 		{
 			return new Attachment(attachment.name, attachment.regionName);
 		}
@@ -252,7 +252,7 @@ namespace Spine.Unity.Modules.AttachmentTools
 		/// <summary>
 		/// The attachment shows that region from now on (the flag callers pass changes nothing here).
 		/// </summary>
-		public static void SetRegion(this Attachment attachment, AtlasRegion region, bool option)
+		public static void SetRegion(this Attachment attachment, AtlasRegion region, bool updateOffset)
 		{
 			attachment.regionName = region.name;
 		}

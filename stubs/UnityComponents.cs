@@ -46,14 +46,14 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>An orthographic camera: a screen of Screen.width x Screen.height pixels shows
-	/// 2 * orthographicSize world units of height around the camera's position.</summary>
 	/// <summary>The master volume; nothing is heard.</summary>
 	public static class AudioListener
 	{
 		public static float volume = 1f;
 	}
 
+	/// <summary>An orthographic camera: a screen of Screen.width x Screen.height pixels shows
+	/// 2 * orthographicSize world units of height around the camera's position.</summary>
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
