@@ -1,5 +1,4 @@
-// Effects in the levels: mobile control (J26), the worn costume (J8) and the trophies in slots (J9),
-// Bob's eyes in a shadow (BlinkScript), and the rules they rest on.
+// Effects in the levels: mobile control, the worn costume and the trophies in slots, Bob's eyes in a shadow (BlinkScript), and the rules they rest on.
 using System;
 using System.Collections.Generic;
 using System.Linq;

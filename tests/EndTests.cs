@@ -1,5 +1,5 @@
-// After a level: LevelComplete (J27) and LevelFail (J28), entered with the state that a finished or
-// failed level leaves.
+// After a level: LevelComplete and LevelFail, entered with the state that a finished or failed level
+// leaves.
 using UnityEngine;
 using Xunit;
 

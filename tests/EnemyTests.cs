@@ -1,6 +1,6 @@
-// Enemies: the guards, the camera, the mummy, the robot and the scientist (J22), the gadgets (J23),
-// the alert door and the detective (J21), game over before the alert (LevelFail, J24 and J28's level
-// side) and after it (the rewind, J24), and the rules they rest on. The enemies live on floor 4,
+// Enemies: the guards, the camera, the mummy, the robot and the scientist, the gadgets, the alert
+// door and the detective, game over before the alert (the level's side of LevelFail) and after it
+// (the rewind), and the rules they rest on. The enemies live on floor 4,
 // reached from floor 3 by stairE3 (the mummy), stairM3 (the camera and the guards) and stairW3 (the
 // robot and the scientist).
 using System;

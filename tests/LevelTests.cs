@@ -1,5 +1,5 @@
-// Levels: the start (J12), walking, walls, idling and shadows (J13), stairs and lifts (J14), stashes
-// (J15), the target and the exit (J20), pause (J25), and the rules they rest on.
+// Levels: the start, walking, walls, idling and shadows, stairs and lifts, stashes, the target and
+// the exit, pause, and the rules they rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;

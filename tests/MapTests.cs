@@ -1,5 +1,5 @@
-// Level map: progress shown (J4), choosing a place (J5), clearing the progress (J6), and the
-// saving rules they rest on.
+// Level map: progress shown, choosing a place, clearing the progress, and the saving rules they
+// rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Main menu: starting a game (J1), prices from the database (J2), the server time (J3).
+// Main menu: starting a game, prices from the database, the server time.
 using System;
 using System.IO;
 using System.Threading;

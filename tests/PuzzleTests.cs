@@ -1,6 +1,6 @@
-// Level puzzles: the note and the code panel (J16), the computer and the hacker kit (J17), the
-// padlock (J18), the wires and the laser (J19), and the rules they rest on. Each job sets recOn as
-// the alert door does, to see the rewind records it writes.
+// Level puzzles: the note and the code panel, the computer and the hacker kit, the padlock, the
+// wires and the laser, and the rules they rest on. Most tests set recOn as the alert door does, to
+// see the rewind records the puzzle writes.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

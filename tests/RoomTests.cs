@@ -1,5 +1,5 @@
-// Bob's room: gadget shop (J7), costume shop (J8), trophy shop (J9), daily bonus (J10), back to the
-// map (J11), and the rules they rest on: prices against money, slot states, costume ownership.
+// Bob's room: gadget shop, costume shop, trophy shop, daily bonus, back to the map, and the rules
+// they rest on: prices against money, slot states, costume ownership.
 using System;
 using System.Threading;
 using UnityEngine;

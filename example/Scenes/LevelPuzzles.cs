@@ -14,20 +14,20 @@ namespace Example
 	{
 		static partial void LevelPuzzles(Transform level)
 		{
-			// J16: the keypad of door1, whose code the note paper1 shows.
+			// The keypad of door1, whose code the note paper1 shows.
 			PanelScript codePanel = LevelZone(level, "codePanel1", -3f, Floor2, "CodePanels", 0.16f).AddComponent<PanelScript>();
 			codePanel.doorName = "door1";
 			codePanel.messageWithCode = level.Find("paper1");
 
-			// J17: a computer with door1's code; the hacker door and its stair up behind the laser.
+			// A computer with door1's code; the hacker door and its stair up behind the laser.
 			LevelZone(level, "computer1", 3.5f, Floor2, "Computers", 0.36f).AddComponent<PaperScript>().doorName = "door1";
 			LevelZone(level, "hackerDoor1", 4.6f, Floor2, "HackerDoors", 0.6f).AddComponent<DoorScript>().stairName = "hackerStair2";
 			LevelStairs(level, "hackerStair2", 4.6f, Floor2, "hackerStair3", -7.7f, Floor3, "Untagged");
 
-			// J18: the padlock of the side door sidedoor1 (level 1: one try).
+			// The padlock of the side door sidedoor1 (level 1: one try).
 			LevelZone(level, "padlock1", -5.7f, Floor2, "Padlocks", 0.4f).AddComponent<PadScript>().doorName = "sidedoor1";
 
-			// J19: the electrics panel and the laser across floor 3 that it powers.
+			// The electrics panel and the laser across floor 3 that it powers.
 			PanelScript electrics = LevelZone(level, "electrics1", -6.1f, Floor3, "Electrics", 0.3f).AddComponent<PanelScript>();
 			electrics.doorName = "laser1";
 			electrics.openPanelSprite = Build.Sprite("electricsOpen");
